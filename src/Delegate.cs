@@ -1,0 +1,4 @@
+namespace Bomber
+{
+    public delegate void functionToPerform();
+}

@@ -1,0 +1,29 @@
+using System;
+using Microsoft.Xna.Framework;
+
+namespace Bomber
+{
+    class Utility
+    {
+        static Random koger = new Random();
+
+        public static Vector2 returnRandomVelocity()
+        {
+            float radianer = MathHelper.ToRadians((float)koger.Next(180, 361));
+            return (float)koger.Next(Variable.tankPiecesMinVelocity, Variable.tankPiecesMaxVelocity) * new Vector2((float)Math.Cos(radianer), (float)Math.Sin(radianer));
+        }
+
+        public static float RandomFloat(float min, float max)
+        {
+            int precision = 1000;
+            float tempForSediment = (max - min) / (precision);
+            return min + tempForSediment * koger.Next(0, precision);
+        }
+
+        public static TimeSpan HalveTimeSpan(TimeSpan timeSpan)
+        {
+            return new TimeSpan(0, 0, 0, 0, (int)(0.5*timeSpan.TotalMilliseconds));
+        }
+
+    }
+}
