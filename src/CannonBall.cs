@@ -4,7 +4,6 @@ namespace Bomber
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Audio;
     using Microsoft.Xna.Framework.Graphics;
-    public delegate void BallsDisposedHandler();
 
     public class CannonBall : Sprite
     {

@@ -32,4 +32,42 @@ namespace Bomber
             this.LastCelY = lastCelY;
         }
     }
+    /// <summary>
+    /// One animation of CelAnimationManager: where its cels lie on the sheet, which frame shows and how fast it runs.
+    /// </summary>
+    public class CelAnimation
+    {
+        private int framesPerSecond;
+
+        public int Frame;
+        public int CelWidth;
+        public int CelHeight;
+        public int CelsPerRow;
+        public int NumberOfCels;
+        public CelRange CelRange;
+        public string TextureName;
+        public CelAnimationStates CelAnimationState;
+        public float TotalElapsedTime;
+        public float TimePerFrame;
+
+        public CelAnimation(string textureName, CelRange celRange, int framesPerSecond)
+        {
+            this.TextureName = textureName;
+            this.CelRange = celRange;
+            this.FramesPerSecond = framesPerSecond;
+        }
+
+        /// <summary>
+        /// Setting the rate also sets TimePerFrame.
+        /// </summary>
+        public int FramesPerSecond
+        {
+            get { return framesPerSecond; }
+            set
+            {
+                framesPerSecond = value;
+                TimePerFrame = 1.0f / value;
+            }
+        }
+    }
 }

@@ -23,13 +23,13 @@ namespace Bomber
             if (Level.Rank >= Level.Ranks.Rookie) { SurvivalChallengeMenuEntry = new MenuEntry("Pop till you drop"); }
             else { SurvivalChallengeMenuEntry = new MenuEntry("Pop till you drop : Locked"); }
 
-            if (Level.Rank >= Level.Ranks.Soldier) { PowderChallengeMenuEntry = new MenuEntry("Lock and Load"); }
+            if (Level.Rank >= Level.Ranks.Sergeant) { PowderChallengeMenuEntry = new MenuEntry("Lock and Load"); }
             else { PowderChallengeMenuEntry = new MenuEntry("Lock and Load : Locked"); }
 
             if (Level.Rank >= Level.Ranks.Sergeant) { BeQuickChallengeMenuEntry = new MenuEntry("Time of your halflife"); }
             else { BeQuickChallengeMenuEntry = new MenuEntry("Time of your halflife : Locked"); }
 
-            if (Level.Rank >= Level.Ranks.StaffSergeant) { BombTheEnemyMenuEntry = new MenuEntry("Fire in the Hole"); }
+            if (Level.Rank >= Level.Ranks.Lieutenant) { BombTheEnemyMenuEntry = new MenuEntry("Fire in the Hole"); }
             else { BombTheEnemyMenuEntry = new MenuEntry("Fire in the Hole : Locked"); }
 
             MenuEntry challengeHighScoreMenuScreen = new MenuEntry("Challenge Highscores");   
@@ -68,7 +68,7 @@ namespace Bomber
 
         void PlayPowderChallengeMenuEntrySelected(object sender, EventArgs e)
         {
-            if (Level.Rank >= Level.Ranks.Soldier)
+            if (Level.Rank >= Level.Ranks.Sergeant)
             {
                 c.StartChallenge(new SkovChallenge(c));
                 c.ScreenBoss.RemoveScreen(this);
@@ -90,7 +90,7 @@ namespace Bomber
 
         void PlayBombTheEnemyMenuEntrySelected(object sender, EventArgs e)
         {
-            if (Level.Rank >= Level.Ranks.StaffSergeant)
+            if (Level.Rank >= Level.Ranks.Lieutenant)
             {
                 c.StartChallenge(new TNTChallenge(c));
                 c.ScreenBoss.RemoveScreen(this);

@@ -82,8 +82,8 @@ namespace Bomber
         {
             if (Rank == Ranks.Rookie)
             {
-                game.RankSound = new SoundBank(game.ulriksEngine, "Content\\AudioXBox\\rank1Sound.xsb");
-                game.RankWave = new WaveBank(game.ulriksEngine, "Content\\AudioXBox\\rank1Wave.xwb");
+                game.RankSound = new SoundBank(game.ulriksEngine, "Content\\AudioXBOX\\rank1Sound.xsb");
+                game.RankWave = new WaveBank(game.ulriksEngine, "Content\\AudioXBOX\\rank1Wave.xwb");
                 game.ambient1CueName = "ambientBirds";
                 game.ambient2CueName = "ambientInsects";
                 game.ambient1 = game.RankSound.GetCue(game.ambient1CueName);
@@ -99,8 +99,8 @@ namespace Bomber
 
             if (Rank == Ranks.Sergeant)
             {
-                game.RankSound = new SoundBank(game.ulriksEngine, "Content\\AudioXBox\\rank2Sound.xsb");
-                game.RankWave = new WaveBank(game.ulriksEngine, "Content\\AudioXBox\\rank2Wave.xwb");
+                game.RankSound = new SoundBank(game.ulriksEngine, "Content\\AudioXBOX\\rank2Sound.xsb");
+                game.RankWave = new WaveBank(game.ulriksEngine, "Content\\AudioXBOX\\rank2Wave.xwb");
                 game.ambient1CueName = "ambientBirdsForest";
                 game.ambient2CueName = "ambientInsectsForest";
                 game.ambient1 = game.RankSound.GetCue("ambientBirdsForest");

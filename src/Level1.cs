@@ -156,7 +156,7 @@ namespace Bomber
 
                         if (  (input.KeyboardState.HasReleasedKeyOnce(Keys.Enter) ||
                             input.ButtonHandler.WasButtonPressed(game.currentPlayerIndex, Buttons.A))
-                            && (!exitedPauseScreen && BomberMain.State != States.Paused))
+                            && (!exitedPauseScreen && BomberMain.State != Bomber.States.Paused))
                         {
                             onlyOnce9 = false;
                             onlyOnce10 = true;
@@ -174,7 +174,7 @@ namespace Bomber
                     if (input.KeyboardState.HasReleasedKeyOnce(Keys.Enter) ||
                             input.ButtonHandler.WasButtonPressed(game.currentPlayerIndex, Buttons.Y))
                     {
-                        if (!exitedPauseScreen && BomberMain.State != States.Paused)
+                        if (!exitedPauseScreen && BomberMain.State != Bomber.States.Paused)
                         {
                             game.tankControlActivated = false;
                             game.tankDrive.Stop();
@@ -205,10 +205,10 @@ namespace Bomber
         {
             base.Draw(gameTime);
 
-            if (State == States.Inactive)
+            if (State == States.Completed)
                 return;
 
-            if (BomberMain.State == States.Paused)
+            if (BomberMain.State == Bomber.States.Paused)
                 return;
 
             if (onlyOnceStart)

@@ -59,7 +59,7 @@ namespace Bomber
         /// </summary>
         public override void Update(GameTime gameTime)
         {
-            if (this.State == States.Brief)
+            if (this.State == States.Introduction)
                 BomberMain.Brief(introText);
 
             if (this.State == States.Running)

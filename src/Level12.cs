@@ -41,7 +41,7 @@ namespace Bomber {
         }
 
         public override void Update(GameTime gameTime) {
-            if (state == States.Brief)
+            if (State == States.Introduction)
                 BomberMain.Brief(introText);
 
             if (State == States.Running) {

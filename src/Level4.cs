@@ -85,7 +85,7 @@ namespace Bomber
 
 		public override void Update(GameTime gameTime)
 		{
-			if (State == States.Instruction)
+			if (State == States.Introduction)
 			{
 				BomberMain.Brief(introText);
 			}
@@ -136,7 +136,7 @@ namespace Bomber
 					{
 						foreach (Balloon balloon in BomberMain.ExistingBalloons)
 						{
-							if (balloon.State == Balloon.States.Empty)
+							if (balloon.State == Balloon.BalloonStates.deflating)
 							{
 								TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(2), new TimeWaiterClass.oneParameter(game.NextLevel));
 								return;
@@ -163,7 +163,7 @@ namespace Bomber
 
 					// An emptied ammo balloon, or a hit on its crate, means no more ammo can be
 					// won, so both lead to an out-of-ammo failure.
-					if (levelBalloons[0].State == Balloon.States.Empty)
+					if (levelBalloons[0].State == Balloon.BalloonStates.deflating)
 					{
 						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.twoParameters(game.MissionFailed), "Out of ammo");
 					}

@@ -57,7 +57,7 @@ namespace Bomber
 
         public override void Update(GameTime gameTime)
         {
-            if (State == States.Briefiying)
+            if (State == States.Introduction)
             {
                 BomberMain.Brief(introText);
             }

@@ -87,7 +87,7 @@ namespace Bomber
 
 
 
-            if (State == States.Brief)
+            if (State == States.Introduction)
             {
                 BomberMain.Brief(introText);
                 return;

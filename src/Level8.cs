@@ -53,7 +53,7 @@ namespace Bomber
 
         public override void Update(GameTime gameTime)
         {
-            if (State == States.Briefing) BomberMain.Brief(introText);          
+            if (State == States.Introduction) BomberMain.Brief(introText);          
             if (State == States.Running)         
             {
                 if (!onlyOnce1)                    

@@ -74,7 +74,7 @@ namespace Bomber
 
         public override void Update(GameTime gameTime)
         {
-            if(State==States.Briefing)
+            if(State==States.Introduction)
             {
                 BomberMain.Brief(introText);
                 return;

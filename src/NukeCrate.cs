@@ -99,7 +99,7 @@ namespace Bomber
 		{
 			// Drifting past the edge it is heading toward fails the mission, but only while a
 			// level is running.
-			if (CrateDirection == Crate.CrateDirections.East)
+			if (CrateDirection == Crate.CrateDirections.east)
 			{
 				if (Position.X > BomberMain.ScreenWidth && game.CurrentLevel != null)
 				{

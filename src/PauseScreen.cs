@@ -34,34 +34,34 @@ namespace Bomber
 
         void ResumeGameEntrySelected(object sender, EventArgs e)
         {
-            game.StartSound();
-            game.ScreenBoss.RemoveScreen(this);
+            c.StartSound();
+            c.ScreenBoss.RemoveScreen(this);
             // Turning off both Enabled and Visible stops the screen manager from updating and
             // drawing while play continues.
-            game.ScreenBoss.Enabled = game.ScreenBoss.Visible = false;
+            c.ScreenBoss.Enabled = c.ScreenBoss.Visible = false;
             // A tank that is self-destroying is not restarted.
-            if (game.Tanken.State != Tank.TankStates.SelfDestroying) game.Tanken.StartTank();
+            if (c.Tanken.State != Tank.TankStates.SelfDestroying) c.Tanken.StartTank();
 
-            game.ActivateExitedPauseScreen(this);
+            c.ActivateExitedPauseScreen(this);
             BomberMain.State = States.Running;
         }
 
         void RestartMissionEntrySelected(object sender, EventArgs e)
         {
-            game.ScreenBoss.RemoveScreen(this);
-            game.Lifes--;
-            game.ResetLevel();
-            game.StartLevel(game.GetLevel(game.levelNmbToStart));
-            game.ScreenBoss.Enabled = game.ScreenBoss.Visible = false;
+            c.ScreenBoss.RemoveScreen(this);
+            c.Lifes--;
+            c.ResetLevel();
+            c.StartLevel(c.GetLevel(c.levelNmbToStart));
+            c.ScreenBoss.Enabled = c.ScreenBoss.Visible = false;
         }
 
         void QuitGameEntrySelected(object sender, EventArgs e)
         {
             // Lives go back to 3, so leaving through this menu gives a fresh start later.
-            game.Lifes = 3;
-            game.ResetLevel();
-            if (game.CurrentLevel != null) game.ResetLevel();
-            game.GoToMenu();            
+            c.Lifes = 3;
+            c.ResetLevel();
+            if (c.CurrentLevel != null) c.ResetLevel();
+            c.GoToMenu();            
         }
 
         public override void Draw(GameTime gameTime)

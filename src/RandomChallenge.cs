@@ -67,7 +67,7 @@ namespace Bomber
         /// </summary>
         void game_BalloonFlewOutOfScreen(object sender, EventArgs e)
         {
-            if ((sender as Balloon).BalloonType == Balloon.BalloonTypes.dollarBalloon)
+            if ((sender as Balloon).BalloonType == Balloon.BalloonTypes.DollarBalloon)
             {
                 State = States.GameOver;
             }

@@ -108,15 +108,15 @@ namespace Bomber
 
             if (State == States.NotFiring)
             {
-                spriteBatch.Draw(Image, position, null, Color.White, angle, ImageCenter, Scale, SpriteEffects.None, Variable.tankTubeLayer);
+                spriteBatch.Draw(Image, position, null, Color.White, angle, ImageCenter, scale, SpriteEffects.None, Variable.tankTubeLayer);
             }
 
             if (State == States.Burned)
             {
                 if (game.Tanken.TankDirection == Tank.TankDirections.west)
-                    spriteBatch.Draw(bendTankTube, position, null, Variable.TankBurnedColor, angle, ImageCenter, Scale, SpriteEffects.None, Variable.tankTubeLayer);
+                    spriteBatch.Draw(bendTankTube, position, null, Variable.TankBurnedColor, angle, ImageCenter, scale, SpriteEffects.None, Variable.tankTubeLayer);
                 else
-                    spriteBatch.Draw(bendTankTube, position, null, Variable.TankBurnedColor, angle, ImageCenter, Scale, SpriteEffects.FlipHorizontally, Variable.tankTubeLayer);
+                    spriteBatch.Draw(bendTankTube, position, null, Variable.TankBurnedColor, angle, ImageCenter, scale, SpriteEffects.FlipHorizontally, Variable.tankTubeLayer);
             }
 
 
