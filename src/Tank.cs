@@ -223,7 +223,7 @@ namespace Bomber
                 }
             }
 
-            if ((input.ButtonHandler.WasButtonPressed(game.currentPlayerIndex, Buttons.RightTrigger)) || (input.KeyboardState.IsKeyDown(Keys.Y)))
+            if ((input.ButtonHandler.WasButtonPressed(game.currentPlayerIndex, Buttons.Y)) || (input.KeyboardState.IsKeyDown(Keys.Y)))
             {
                 if (State != TankStates.SelfDestroying && game.levelNmbToStart != 1)
                 {

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Bomber.Tests
+{
+    public class CampaignTests
+    {
+        [Fact]
+        public void NewCampaignTutorialIsWonThroughPlayAndLeadsToLevel2()
+        {
+            using (BomberMain game = new BomberMain())
+            {
+                GameDriver.ToMainMenu(game);
+                GameDriver.Choose(game);
+                GameDriver.Choose(game);
+                Assert.Equal(States.Briefing, BomberMain.State);
+                Assert.IsType<Level1>(game.CurrentLevel);
+                GameDriver.Press(game, Keys.Enter);
+                Assert.Equal(States.Running, BomberMain.State);
+
+                float start = game.Tanken.Position.X;
+                GameDriver.DriveTo(game, start + 30);
+                Assert.True(game.Tanken.Position.X > start);
+                GameDriver.RunUntil(game, () => BomberMain.ExistingBalloons.Count == 3, 5);
+                List<Balloon> balloons = new List<Balloon>(BomberMain.ExistingBalloons);
+                foreach (Balloon balloon in balloons)
+                {
+                    int shots = game.NumberOfShots;
+                    GameDriver.Shoot(game, balloon);
+                    Assert.Equal(shots - 1, game.NumberOfShots);
+                    GameDriver.RunUntil(game, () => balloon.State == Balloon.BalloonStates.exploding, 2);
+                }
+                foreach (Balloon balloon in balloons)
+                {
+                    GameDriver.Collect(game, balloon.BalloonCrate);
+                }
+                GameDriver.Wait(game, 0.5);
+                Assert.Equal(300, game.Points);
+
+                GameDriver.Press(game, Keys.Enter);
+                GameDriver.Press(game, Keys.Y);
+                GameDriver.RunUntil(game, () => BomberMain.State == States.MissionCompleted, 5);
+                GameDriver.Press(game, Keys.Enter);
+                GameDriver.RunUntil(game, () => BomberMain.State == States.Briefing, 2);
+                Assert.IsType<Level2>(game.CurrentLevel);
+            }
+        }
+
+        [Fact]
+        public void HittingTheGreenBalloonInLevel3PromotesToSergeantAndLevel4()
+        {
+            using (BomberMain game = new BomberMain())
+            {
+                GameDriver.ToMainMenu(game);
+                Level.Rank = Level.Ranks.Rookie;
+                GameDriver.StartLevel(game, 3);
+                GameDriver.DriveTo(game, 770);
+                GameDriver.RunUntil(game, () => BomberMain.ExistingBalloons.Count == 5, 5);
+                Balloon green = BomberMain.ExistingBalloons[0];
+                Assert.IsType<DollarBalloon>(green);
+                GameDriver.ShootAhead(game, green);
+                GameDriver.RunUntil(game, () => green.State == Balloon.BalloonStates.exploding, 2);
+                GameDriver.Collect(game, green.BalloonCrate);
+                GameDriver.RunUntil(game, () => BomberMain.State == States.Promoting, 5);
+                Assert.Equal(Level.Ranks.Sergeant, Level.Rank);
+
+                GameDriver.Press(game, Keys.Enter);
+                GameDriver.RunUntil(game, () => BomberMain.State == States.Briefing, 2);
+                Assert.IsType<Level4>(game.CurrentLevel);
+            }
+        }
+    }
+}
