@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -70,5 +71,40 @@ namespace Bomber.Tests
                 Assert.IsType<Level4>(game.CurrentLevel);
             }
         }
-    }
+    
+        [Fact]
+        public void ContinueStartsTheRanksFirstLevelAndNewCampaignOverARankAsksAndResets()
+        {
+            using (BomberMain game = new BomberMain())
+            {
+                GameDriver.ToMainMenu(game);
+                Level.Rank = Level.Ranks.Lieutenant;
+                GameDriver.Choose(game);
+                CampaignMenuScreenEntries(game, "Continue Campaign", "New Campaign");
+                GameDriver.Choose(game);
+                Assert.Equal(States.Briefing, BomberMain.State);
+                Assert.IsType<Level7>(game.CurrentLevel);
+
+                GameDriver.Press(game, Keys.Enter);
+                GameDriver.Press(game, Keys.Escape);
+                GameDriver.Choose(game, Keys.Down);
+                GameDriver.Choose(game);
+                GameDriver.Choose(game);
+                GameDriver.Choose(game, Keys.Down);
+                GameDriver.Choose(game);
+                Assert.Equal("MessageBoxScreen", game.ScreenBoss.GetScreens().Last().GetType().Name);
+                Assert.Equal(Level.Ranks.Lieutenant, Level.Rank);
+                GameDriver.Choose(game);
+                Assert.Equal(Level.Ranks.Rookie, Level.Rank);
+                Assert.Equal(States.Briefing, BomberMain.State);
+                Assert.IsType<Level1>(game.CurrentLevel);
+            }
+        }
+
+        static void CampaignMenuScreenEntries(BomberMain game, params string[] entries)
+        {
+            MenuScreen campaign = (MenuScreen)game.ScreenBoss.GetScreens().Last();
+            Assert.Equal(entries, campaign.MenuEntries.Select(entry => entry.Text));
+        }
+}
 }

@@ -69,12 +69,12 @@ namespace Bomber.Tests
         }
 
         /// <summary>
-        /// Presses Enter after the menu's cooldown, as a player choosing the selected entry.
+        /// Presses a key (Enter unless told) after the menu's cooldown, as a player choosing in a menu.
         /// </summary>
-        public static void Choose(BomberMain game)
+        public static void Choose(BomberMain game, Keys key = Keys.Enter)
         {
             Wait(game, 0.3);
-            Press(game, Keys.Enter);
+            Press(game, key);
         }
 
         /// <summary>
