@@ -33,7 +33,7 @@ namespace Bomber
         {
             _filename = filename;
             GotContainer += new EventHandler(LoadTimeHighScore_gotDevice);
-            this.game.Components.Add(this);
+            game.Components.Add(this);
         }
 
         public LoadTimeHighScore(BomberMain game, String filename, ref TimeHighScore highscore) : base(game, "BomberSaves")
@@ -41,7 +41,7 @@ namespace Bomber
             _filename = filename;
             GotContainer += new EventHandler(LoadTimeHighScore_gotDevice);
             _highScore = highscore;
-            this.game.Components.Add(this);
+            game.Components.Add(this);
         }
 
         void LoadTimeHighScore_gotDevice(object sender, EventArgs e)

@@ -77,6 +77,7 @@ namespace Bomber
 
             timer = game.Content.Load<Texture2D>("Timer");
             infinitySymbol = game.Content.Load<Texture2D>("infinity");
+            Challenge.highscore = new TimeHighScore(TimeSpan.Zero);
             LoadTimeHighScore loadHighscore = new LoadTimeHighScore(game, highScoreFileName);
             base.LoadContent();
         }
