@@ -27,7 +27,7 @@ namespace Microsoft.Xna.Framework.Storage
         public static IAsyncResult BeginShowSelector(AsyncCallback callback, object state)
         {
             return Guide.Enqueue(() => new StorageDevice(Path.Combine(
-                Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Bomber")), callback, state);
+                Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Bomber")), callback, state);
         }
 
         public static StorageDevice EndShowSelector(IAsyncResult result)

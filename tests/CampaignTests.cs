@@ -51,6 +51,7 @@ namespace Bomber.Tests
         [Fact]
         public void HittingTheGreenBalloonInLevel3PromotesToSergeantAndLevel4()
         {
+            using (Storage storage = new Storage(false))
             using (BomberMain game = new BomberMain())
             {
                 GameDriver.ToMainMenu(game);
@@ -65,6 +66,8 @@ namespace Bomber.Tests
                 GameDriver.Collect(game, green.BalloonCrate);
                 GameDriver.RunUntil(game, () => BomberMain.State == States.Promoting, 5);
                 Assert.Equal(Level.Ranks.Sergeant, Level.Rank);
+                GameDriver.Wait(game, 0.2);
+                Assert.False(storage.WroteAnything);
 
                 GameDriver.Press(game, Keys.Enter);
                 GameDriver.RunUntil(game, () => BomberMain.State == States.Briefing, 2);

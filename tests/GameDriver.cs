@@ -57,10 +57,13 @@ namespace Bomber.Tests
         }
 
         /// <summary>
-        /// From a new game through the logo, the splash and the trial notice to the main menu.
+        /// From a new game through the logo, the splash and the trial notice to the main menu,
+        /// starting from the rank and challenge state of a new process.
         /// </summary>
         public static void ToMainMenu(BomberMain game)
         {
+            Level.Rank = Level.Ranks.Rookie;
+            Challenge.State = Challenge.States.Introduction;
             Hold();
             RunUntil(game, () => BomberMain.State == States.SplashScreen);
             Press(game, Keys.A);
