@@ -1053,7 +1053,7 @@ namespace Bomber
                
                 if (input.KeyboardState.HasReleasedKeyOnce(Keys.Enter) || input.ButtonHandler.WhoPressedA() != -1 && !onlyOnceSave)
                 {
-                    currentPlayerIndex = input.ButtonHandler.WhoPressedA();
+                    currentPlayerIndex = Math.Max(input.ButtonHandler.WhoPressedA(), 0);
                     CurrentPlayerIndex = (PlayerIndex)currentPlayerIndex;
 
                     

@@ -13,7 +13,6 @@ namespace Bomber
         #region Fields
         private KeyboardHandler keyboard;
         private ButtonHandler buttonHandler = new ButtonHandler();
-        private GamePadState[] gamePads = new GamePadState[4];
         #endregion
 
         public InputHandler(Game game)
@@ -32,7 +31,7 @@ namespace Bomber
 
         public GamePadState[] GamePads
         {
-            get { return gamePads; }
+            get { return buttonHandler.GamePadsState; }
         }
 
         public ButtonHandler ButtonHandler
@@ -45,10 +44,6 @@ namespace Bomber
         {
             keyboard.Update();
             buttonHandler.Update();
-            for (int i = 0; i < gamePads.Length; i++)
-            {
-                gamePads[i] = buttonHandler.GamePadsState[i];
-            }
             base.Update(gameTime);
         }
     }

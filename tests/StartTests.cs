@@ -19,5 +19,20 @@ namespace Bomber.Tests
                 Assert.NotNull(game.mainMenu);
             }
         }
-    }
+    
+        [Fact]
+        public void EnterAtTheSplashPlaysAsPlayerOneWhoseControllerDrivesTheMenu()
+        {
+            using (BomberMain game = new BomberMain())
+            {
+                GameDriver.Hold();
+                GameDriver.RunUntil(game, () => BomberMain.State == States.SplashScreen);
+                GameDriver.Press(game, Keys.Enter);
+                GameDriver.RunUntil(game, () => BomberMain.State == States.Menu, 2);
+                Assert.Equal(0, game.currentPlayerIndex);
+                GameDriver.Choose(game, Keys.A);
+                Assert.Equal("CampaignMenuScreen", game.ScreenBoss.GetScreens()[1].GetType().Name);
+            }
+        }
+}
 }
