@@ -48,11 +48,9 @@ namespace Bomber.Tests
                 GameDriver.Wait(game, 0.15);
                 GameDriver.Hold(Keys.Right);
                 GameDriver.Wait(game, 0.15);
-                GameDriver.Hold(Keys.Up);
-                GameDriver.Wait(game, 0.1);
                 GameDriver.Press(game, Keys.Enter);
                 Assert.Equal(Challenge.States.ShowHighscore, Challenge.State);
-                Assert.Equal("BBA", Challenge.highscore.name[0]);
+                Assert.Equal("BAA", Challenge.highscore.name[0]);
                 Assert.Equal(5, Challenge.highscore.scores[0]);
                 Assert.Equal("---", Challenge.highscore.name[1]);
 

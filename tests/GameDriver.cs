@@ -122,7 +122,7 @@ namespace Bomber.Tests
             float flight = (height * 1.4142f - 60) / CannonBall.cannonBallSpeed;
             Keys aim = left ? Keys.Q : Keys.E;
             Hold(aim, Keys.W);
-            RunUntil(game, () => Math.Abs(balloon.Position.X + balloon.velocity.X * flight - meetX) < 2, 30);
+            RunUntil(game, () => (balloon.Position.X + balloon.velocity.X * flight - meetX) * Math.Sign(balloon.velocity.X) >= 0, 30);
             Hold(aim, Keys.W, Keys.Space);
             game.RunOneFrame();
             Hold();
