@@ -74,7 +74,7 @@ namespace Bomber.Tests
                 Assert.IsType<Level4>(game.CurrentLevel);
             }
         }
-    
+
         [Fact]
         public void ContinueStartsTheRanksFirstLevelAndNewCampaignOverARankAsksAndResets()
         {
@@ -83,7 +83,7 @@ namespace Bomber.Tests
                 GameDriver.ToMainMenu(game);
                 Level.Rank = Level.Ranks.Lieutenant;
                 GameDriver.Choose(game);
-                CampaignMenuScreenEntries(game, "Continue Campaign", "New Campaign");
+                Assert.Equal(new[] { "Continue Campaign", "New Campaign" }, GameDriver.MenuEntries(game));
                 GameDriver.Choose(game);
                 Assert.Equal(States.Briefing, BomberMain.State);
                 Assert.IsType<Level7>(game.CurrentLevel);
@@ -103,11 +103,5 @@ namespace Bomber.Tests
                 Assert.IsType<Level1>(game.CurrentLevel);
             }
         }
-
-        static void CampaignMenuScreenEntries(BomberMain game, params string[] entries)
-        {
-            MenuScreen campaign = (MenuScreen)game.ScreenBoss.GetScreens().Last();
-            Assert.Equal(entries, campaign.MenuEntries.Select(entry => entry.Text));
-        }
-}
+    }
 }

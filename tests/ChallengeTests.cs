@@ -7,11 +7,6 @@ namespace Bomber.Tests
 {
     public class ChallengeTests
     {
-        static MenuScreen TopMenu(BomberMain game)
-        {
-            return (MenuScreen)game.ScreenBoss.GetScreens().Last();
-        }
-
         [Fact]
         public void LockAndLoadIsLockedForRookiesThenRunsToGameOverAndTheNewHighscoreIsNamedAndShown()
         {
@@ -22,7 +17,7 @@ namespace Bomber.Tests
                 GameDriver.Choose(game, Keys.Down);
                 GameDriver.Choose(game);
                 Assert.Equal(new[] { "Pop till you drop", "Lock and Load : Locked", "Time of your halflife : Locked", "Fire in the Hole : Locked" },
-                    TopMenu(game).MenuEntries.Select(entry => entry.Text));
+                    GameDriver.MenuEntries(game));
                 GameDriver.Choose(game, Keys.Down);
                 GameDriver.Choose(game);
                 Assert.Equal(States.Menu, BomberMain.State);
@@ -33,7 +28,7 @@ namespace Bomber.Tests
 
                 Level.Rank = Level.Ranks.Sergeant;
                 GameDriver.Choose(game);
-                Assert.Equal("Lock and Load", TopMenu(game).MenuEntries[1].Text);
+                Assert.Equal("Lock and Load", GameDriver.MenuEntries(game)[1]);
                 GameDriver.Choose(game, Keys.Down);
                 GameDriver.Choose(game);
                 Assert.IsType<SkovChallenge>(game.CurrentChallenge);

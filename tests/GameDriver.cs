@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 
@@ -45,7 +46,7 @@ namespace Bomber.Tests
             game.RunOneFrame();
             game.RunOneFrame();
         }
-    
+
         /// <summary>
         /// Runs frames for the given seconds of play.
         /// </summary>
@@ -151,5 +152,13 @@ namespace Bomber.Tests
             RunUntil(game, () => BomberMain.State == States.Briefing, 2);
             Press(game, Keys.Enter);
         }
-}
+
+        /// <summary>
+        /// The entry texts of the menu on top of the screen manager.
+        /// </summary>
+        public static string[] MenuEntries(BomberMain game)
+        {
+            return ((MenuScreen)game.ScreenBoss.GetScreens().Last()).MenuEntries.Select(entry => entry.Text).ToArray();
+        }
+    }
 }

@@ -46,11 +46,6 @@ namespace Bomber.Tests
 
     public class SavingTests
     {
-        static string[] Entries(BomberMain game)
-        {
-            return ((MenuScreen)game.ScreenBoss.GetScreens().Last()).MenuEntries.Select(entry => entry.Text).ToArray();
-        }
-
         [Fact]
         public void PurchaseLeavesTheTrialUntilTheGameIsFullThenTheEntryGoesAndTheRankIsSaved()
         {
@@ -64,12 +59,12 @@ namespace Bomber.Tests
                 GameDriver.Choose(game);
                 GameDriver.Wait(game, 0.5);
                 Assert.True(Guide.IsTrialMode);
-                Assert.Contains("Purchase Game", Entries(game));
+                Assert.Contains("Purchase Game", GameDriver.MenuEntries(game));
                 Assert.False(storage.WroteAnything);
 
                 Guide.IsTrialMode = false;
                 GameDriver.RunUntil(game, () => File.Exists(storage.SaveFile("SaveRank.sav")), 3);
-                Assert.DoesNotContain("Purchase Game", Entries(game));
+                Assert.DoesNotContain("Purchase Game", GameDriver.MenuEntries(game));
                 Assert.Contains("<rank>Rookie</rank>", File.ReadAllText(storage.SaveFile("SaveRank.sav")));
                 GameDriver.RunUntil(game, () => !Guide.IsVisible, 2);
             }
@@ -95,7 +90,7 @@ namespace Bomber.Tests
                     GameDriver.ToMainMenu(game);
                     Assert.Equal(Level.Ranks.Sergeant, Level.Rank);
                     GameDriver.Choose(game);
-                    Assert.Equal(new[] { "Continue Campaign", "New Campaign" }, Entries(game));
+                    Assert.Equal(new[] { "Continue Campaign", "New Campaign" }, GameDriver.MenuEntries(game));
                     GameDriver.Choose(game);
                     Assert.IsType<Level4>(game.CurrentLevel);
                 }
@@ -112,7 +107,7 @@ namespace Bomber.Tests
                 Level.Rank = Level.Ranks.Sergeant;
                 GameDriver.Choose(game, Keys.Down);
                 GameDriver.Choose(game);
-                Assert.Equal("Challenge Highscores", Entries(game)[4]);
+                Assert.Equal("Challenge Highscores", GameDriver.MenuEntries(game)[4]);
                 GameDriver.Choose(game, Keys.Down);
                 GameDriver.Choose(game);
                 GameDriver.Press(game, Keys.Enter);

@@ -19,7 +19,7 @@ namespace Bomber.Tests
                 Assert.NotNull(game.mainMenu);
             }
         }
-    
+
         [Fact]
         public void EnterAtTheSplashPlaysAsPlayerOneWhoseControllerDrivesTheMenu()
         {
@@ -34,5 +34,5 @@ namespace Bomber.Tests
                 Assert.Equal("CampaignMenuScreen", game.ScreenBoss.GetScreens()[1].GetType().Name);
             }
         }
-}
+    }
 }
