@@ -961,6 +961,7 @@ namespace Bomber
         }
         public void SaveGame(Level.Ranks rank)
         {
+            saver = new SaveRank(this, rank);
         }
         public void LoadHighscore()
         {

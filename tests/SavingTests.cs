@@ -71,7 +71,7 @@ namespace Bomber.Tests
         }
 
         [Fact]
-        public void TheFullVersionLoadsTheSavedRankAtTheSplashAndContinueStartsThere()
+        public void TheFullVersionLoadsTheSavedRankAtTheSplashContinueStartsThereAndNewCampaignSavesRookie()
         {
             using (Storage storage = new Storage(true))
             {
@@ -93,6 +93,17 @@ namespace Bomber.Tests
                     Assert.Equal(new[] { "Continue Campaign", "New Campaign" }, GameDriver.MenuEntries(game));
                     GameDriver.Choose(game);
                     Assert.IsType<Level4>(game.CurrentLevel);
+
+                    GameDriver.Press(game, Keys.Enter);
+                    GameDriver.Press(game, Keys.Escape);
+                    GameDriver.Choose(game, Keys.Down);
+                    GameDriver.Choose(game);
+                    GameDriver.Choose(game);
+                    GameDriver.Choose(game, Keys.Down);
+                    GameDriver.Choose(game);
+                    GameDriver.Choose(game);
+                    GameDriver.Wait(game, 0.2);
+                    Assert.Contains("<rank>Rookie</rank>", File.ReadAllText(storage.SaveFile("SaveRank.sav")));
                 }
             }
         }
