@@ -88,13 +88,7 @@ namespace Bomber.Tests
                 Assert.Equal(States.Briefing, BomberMain.State);
                 Assert.IsType<Level7>(game.CurrentLevel);
 
-                GameDriver.Press(game, Keys.Enter);
-                GameDriver.Press(game, Keys.Escape);
-                GameDriver.Choose(game, Keys.Down);
-                GameDriver.Choose(game);
-                GameDriver.Choose(game);
-                GameDriver.Choose(game, Keys.Down);
-                GameDriver.Choose(game);
+                GameDriver.ToNewCampaign(game);
                 Assert.Equal("MessageBoxScreen", game.ScreenBoss.GetScreens().Last().GetType().Name);
                 Assert.Equal(Level.Ranks.Lieutenant, Level.Rank);
                 GameDriver.Choose(game);

@@ -82,6 +82,21 @@ namespace Bomber.Tests
         }
 
         /// <summary>
+        /// From a level's briefing: starts it, pauses, quits to the main menu and chooses
+        /// Campaign, then New Campaign.
+        /// </summary>
+        public static void ToNewCampaign(BomberMain game)
+        {
+            Press(game, Keys.Enter);
+            Press(game, Keys.Escape);
+            Choose(game, Keys.Down);
+            Choose(game);
+            Choose(game);
+            Choose(game, Keys.Down);
+            Choose(game);
+        }
+
+        /// <summary>
         /// Drives the tank (arrow keys) until its x passes the target.
         /// </summary>
         public static void DriveTo(BomberMain game, float x)

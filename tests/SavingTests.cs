@@ -94,13 +94,7 @@ namespace Bomber.Tests
                     GameDriver.Choose(game);
                     Assert.IsType<Level4>(game.CurrentLevel);
 
-                    GameDriver.Press(game, Keys.Enter);
-                    GameDriver.Press(game, Keys.Escape);
-                    GameDriver.Choose(game, Keys.Down);
-                    GameDriver.Choose(game);
-                    GameDriver.Choose(game);
-                    GameDriver.Choose(game, Keys.Down);
-                    GameDriver.Choose(game);
+                    GameDriver.ToNewCampaign(game);
                     GameDriver.Choose(game);
                     GameDriver.Wait(game, 0.2);
                     Assert.Contains("<rank>Rookie</rank>", File.ReadAllText(storage.SaveFile("SaveRank.sav")));
