@@ -16,10 +16,11 @@ namespace Bomber
         }
 
         public AmmoBalloon(BomberMain game, Vector2 startPosition, Vector2 initialVelocity, bool isFinite, float lifeTime)
-            : base(game, startPosition,initialVelocity, true, lifeTime)
+            : base(game, startPosition,initialVelocity, isFinite, lifeTime)
        {
            BalloonCrate = new AmmoCrate(this, game, startPosition, initialVelocity, 0.0f, "Crates/CrateAmmo", 1f);
            BalloonColor = Color.Orange;
+           BalloonType = BalloonTypes.AmmoBalloon;
        }
 
         public override void Initialize()

@@ -191,7 +191,8 @@ namespace Bomber
 
         void game_CrateHit(object sender, EventArgs e)
         {
-            isFinite = false;
+            if (sender == BalloonCrate)
+                isFinite = false;
         }
 
         void game_BalloonHit(object sender, EventArgs e)
@@ -393,7 +394,7 @@ namespace Bomber
                 }
                 else
                 {
-                    if (Balloon.BalloonSize == BalloonSizes.Medium)
+                    if (size == BalloonSizes.Medium)
                     {
                         BomberMain.hitRadius = 82f;
                     }

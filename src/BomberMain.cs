@@ -692,6 +692,8 @@ namespace Bomber
         {
             CommonStart();
             Components.Add(challengeToStart);
+            // The Running state updates the challenge itself; the component list only draws it.
+            challengeToStart.Enabled = false;
             CurrentChallenge = challengeToStart;
         }
         #region kommentar
@@ -754,7 +756,7 @@ namespace Bomber
 
         public Level GetStartLevelFromRank(Level.Ranks rank)
         {
-            switch (Level.Rank)
+            switch (rank)
             {
                 case Level.Ranks.Rookie:
                     levelNmbToStart = 1;
@@ -1733,7 +1735,7 @@ namespace Bomber
             int yValue = 20;
             foreach (string L in text)
             {
-                spriteBatch.DrawString(briefFont, L, new Vector2(x + 30, Variable.briefBarPosY + yValue), Variable.messageColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.97f);
+                spriteBatch.DrawString(briefFont, L, new Vector2(x + 30, Variable.briefBarPosY + yValue), messageColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.97f);
                 yValue += (int)(0.5f * textSize.Y);
             }
         }

@@ -87,12 +87,12 @@ namespace Bomber
 						{
 							value.Frame++;
 							// A play-once animation stops after its last cel. With 8 cels, frame 7
-							// steps to 8, the state becomes paused and Update returns at once,
-							// leaving Frame at 8 until PlayOnce sets it back to 0.
+							// steps to 8, the state becomes paused and Update goes on to the next
+							// animation, leaving Frame at 8 until PlayOnce sets it back to 0.
 							if (value.Frame == value.NumberOfCels)
 							{
 								value.CelAnimationState = CelAnimationStates.paused;
-								return;
+								continue;
 							}
 							value.TotalElapsedTime = 0f;
 						}
@@ -215,14 +215,14 @@ namespace Bomber
 		public void Draw(GameTime gameTime, string animationKey, SpriteBatch batch, Vector2 position, Color color, float layerDepth, float rotation, Vector2 imageCenter, bool flip)
 		{
 			// Unlike the other Draw overloads, this one draws in any state, so a paused animation
-			// still shows its current frame. imageCenter is the origin used for both rotation and
-			// placement at position.
+			// still shows its current frame, and a finished play-once animation its last cel.
+			// imageCenter is the origin used for both rotation and placement at position.
 			if (this.animations.ContainsKey(animationKey))
 			{
 				CelAnimation celAnimation = this.animations[animationKey];
 				if (celAnimation.Frame < 15)
 				{
-					int num = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
+					int num = Math.Min(celAnimation.Frame, celAnimation.NumberOfCels - 1) + celAnimation.CelRange.FirstCelX - 1;
 					int num2 = num % celAnimation.CelsPerRow;
 					int x = num2 * celAnimation.CelWidth;
 					int num3 = num / celAnimation.CelsPerRow;
@@ -292,9 +292,10 @@ namespace Bomber
 		public void PlayOnce(string animationKey)
 		{
 			this.animations[animationKey].CelAnimationState = CelAnimationStates.playing;
-			// Restarting at frame 0 lets a finished play-once animation, left at Frame equal to
-			// NumberOfCels, run again.
+			// Restarting at frame 0, with no time left over, lets a finished play-once animation,
+			// left at Frame equal to NumberOfCels, run again from its first cel.
 			this.animations[animationKey].Frame = 0;
+			this.animations[animationKey].TotalElapsedTime = 0f;
 		}
 		public void PlayLoop(string animationKey)
 		{

@@ -78,6 +78,14 @@ namespace Bomber
             gradientTexture = content.Load<Texture2D>("gradient");
         }
 
+        public override void UnloadContent()
+        {
+            foreach (RenderTarget2D julestad in julestads)
+            {
+                julestad.Dispose();
+            }
+        }
+
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {

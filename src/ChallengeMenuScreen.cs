@@ -114,7 +114,7 @@ namespace Bomber
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            if (input.ButtonHandler.WasButtonPressed(c.currentPlayerIndex, Buttons.B))
+            if (IsActive && input.ButtonHandler.WasButtonPressed(c.currentPlayerIndex, Buttons.B))
             {
                 c.GameSound.PlayCue("menuChoose");
                 c.GameSound.PlayCue("menuWhoosh");

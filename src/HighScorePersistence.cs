@@ -29,7 +29,7 @@ namespace Bomber
         {
             if (Randas_XBoxIO.saveEnable)
             {
-                    FileStream fStream = (FileStream)container.OpenFile(HighScore.filNavn, FileMode.Create);
+                    FileStream fStream = (FileStream)container.OpenFile(_fileName, FileMode.Create);
 
                     XmlSerializer serializer = new XmlSerializer(typeof(TimeHighScore));
 

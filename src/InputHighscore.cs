@@ -101,8 +101,8 @@ namespace Bomber
                         if (monkey[currentCharIndex] == ' ')
                         {
                             game.GameSound.PlayCue("menuMove");
-                            monkey[currentCharIndex] = (char)(byte)((byte)'@'); }
-                        if (monkey[currentCharIndex] == 'Z')
+                            monkey[currentCharIndex] = (char)(byte)((byte)'A'); }
+                        else if (monkey[currentCharIndex] == 'Z')
                         {
                             game.GameSound.PlayCue("menuMove");
                             monkey[currentCharIndex] = (char)(byte)((byte)' ');
@@ -159,9 +159,9 @@ namespace Bomber
                     if (monkey[currentCharIndex] == ' ')
                     {
                         game.GameSound.PlayCue("menuMove");
-                        monkey[currentCharIndex] = (char)(byte)((byte)'[');
+                        monkey[currentCharIndex] = (char)(byte)((byte)'Z');
                     }
-                    if (monkey[currentCharIndex] == 'A')
+                    else if (monkey[currentCharIndex] == 'A')
                     {
                         game.GameSound.PlayCue("menuMove");
                         monkey[currentCharIndex] = (char)(byte)((byte)' ');

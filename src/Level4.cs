@@ -63,7 +63,7 @@ namespace Bomber
 
 		public void CrateRamt(object sender, EventArgs e)
 		{
-			if (!onlyOnce11)
+			if (!onlyOnce1)
 			{
 				if (game.numberOfShots == 0)
 				{
@@ -163,12 +163,12 @@ namespace Bomber
 
 					// An emptied ammo balloon, or a hit on its crate, means no more ammo can be
 					// won, so both lead to an out-of-ammo failure.
-					if (levelBalloons[0].State == Balloon.BalloonStates.deflating)
+					if (eventHappened[0] && levelBalloons[0].State == Balloon.BalloonStates.deflating)
 					{
 						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.twoParameters(game.MissionFailed), "Out of ammo");
 					}
 
-					if (levelBalloons[0].BalloonCrate.IsHit)
+					if (eventHappened[0] && levelBalloons[0].BalloonCrate.IsHit)
 					{
 						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.twoParameters(game.MissionFailed), "Out of ammo");
 					}

@@ -8,8 +8,8 @@ namespace Bomber
 {
     public class LoadAllHighscores : GetContainer
     {
-        private HighScore[] _highScore = new HighScore[3];
-        private TimeHighScore _timeHighScore = new TimeHighScore();
+        private HighScore[] _highScore = { new HighScore(0), new HighScore(0), new HighScore(0) };
+        private TimeHighScore _timeHighScore = new TimeHighScore(TimeSpan.Zero);
 
         public HighScore[] HighScore
         {
@@ -43,9 +43,11 @@ namespace Bomber
                 }
                 else
                 {
-                    FileStream stream = container.OpenFile(RandomChallenge.randomHighScore, FileMode.Open) as FileStream;
-                    XmlSerializer serializer = new XmlSerializer(typeof(HighScore));
-                    _highScore[0] = (HighScore)serializer.Deserialize(stream);
+                    using (FileStream stream = container.OpenFile(RandomChallenge.randomHighScore, FileMode.Open) as FileStream)
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(HighScore));
+                        _highScore[0] = (HighScore)serializer.Deserialize(stream);
+                    }
                 }
 
                 if (!container.FileExists(SkovChallenge.highScoreFileName))
@@ -54,9 +56,11 @@ namespace Bomber
                 }
                 else
                 {
-                    FileStream stream = container.OpenFile(SkovChallenge.highScoreFileName, FileMode.Open) as FileStream;
-                    XmlSerializer serializer = new XmlSerializer(typeof(HighScore));
-                    _highScore[1] = (HighScore)serializer.Deserialize(stream);
+                    using (FileStream stream = container.OpenFile(SkovChallenge.highScoreFileName, FileMode.Open) as FileStream)
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(HighScore));
+                        _highScore[1] = (HighScore)serializer.Deserialize(stream);
+                    }
                 }
 
                 if (!container.FileExists(NukeChallenge.highScoreFileName))
@@ -65,9 +69,11 @@ namespace Bomber
                 }
                 else
                 {
-                    FileStream stream = container.OpenFile(NukeChallenge.highScoreFileName, FileMode.Open) as FileStream;
-                    XmlSerializer serializer = new XmlSerializer(typeof(TimeHighScore));
-                    _timeHighScore = (TimeHighScore)serializer.Deserialize(stream);
+                    using (FileStream stream = container.OpenFile(NukeChallenge.highScoreFileName, FileMode.Open) as FileStream)
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(TimeHighScore));
+                        _timeHighScore = (TimeHighScore)serializer.Deserialize(stream);
+                    }
                 }
 
                 if (!container.FileExists(TNTChallenge.highScoreFileName))
@@ -76,9 +82,11 @@ namespace Bomber
                 }
                 else
                 {
-                    FileStream stream = container.OpenFile(TNTChallenge.highScoreFileName, FileMode.Open) as FileStream;
-                    XmlSerializer serializer = new XmlSerializer(typeof(HighScore));
-                    _highScore[2] = (HighScore)serializer.Deserialize(stream);
+                    using (FileStream stream = container.OpenFile(TNTChallenge.highScoreFileName, FileMode.Open) as FileStream)
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(HighScore));
+                        _highScore[2] = (HighScore)serializer.Deserialize(stream);
+                    }
                 }
 
                 if (LoadFinished != null)
@@ -91,6 +99,12 @@ namespace Bomber
             }
             catch (Exception e1)
             {
+                // A file that can't be read keeps the empty table it started with.
+                if (LoadFinished != null)
+                {
+                    LoadFinished(this, EventArgs.Empty);
+                }
+                container.Dispose();
             }
         }
 

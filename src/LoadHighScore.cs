@@ -62,13 +62,14 @@ namespace Bomber
             if (container.FileExists(this._filename))
             {
 
-                FileStream HighScoreFile = (FileStream)container.OpenFile(this._filename, FileMode.Open);
-
-                // Load the file containing our high score data
-                XmlSerializer Xmlhighscore = new XmlSerializer(typeof(HighScore));
-                this._highScore = (HighScore)Xmlhighscore.Deserialize(HighScoreFile);
-                Challenge.highscore = this._highScore;
-                HighScoreFile.Close();
+                using (FileStream HighScoreFile = (FileStream)container.OpenFile(this._filename, FileMode.Open))
+                {
+                    // Load the file containing our high score data
+                    XmlSerializer Xmlhighscore = new XmlSerializer(typeof(HighScore));
+                    this._highScore = (HighScore)Xmlhighscore.Deserialize(HighScoreFile);
+                    Challenge.highscore = this._highScore;
+                    HighScoreFile.Close();
+                }
             }
             else
             {

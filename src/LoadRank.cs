@@ -32,17 +32,19 @@ namespace Bomber
             {
                 try
                 {
-                    FileStream stream = container.OpenFile("SaveRank.sav", FileMode.Open) as FileStream;
-                    XmlSerializer serializer = new XmlSerializer(typeof(RankClass));
-                    var levelSaved = (RankClass)serializer.Deserialize(stream);
-
-                    Level.Rank = levelSaved.rank;
-                    if (eventRankLoaded != null)
+                    using (FileStream stream = container.OpenFile("SaveRank.sav", FileMode.Open) as FileStream)
                     {
-                        eventRankLoaded(this, EventArgs.Empty);
-                    }
+                        XmlSerializer serializer = new XmlSerializer(typeof(RankClass));
+                        var levelSaved = (RankClass)serializer.Deserialize(stream);
 
-                    stream.Close();
+                        Level.Rank = levelSaved.rank;
+                        if (eventRankLoaded != null)
+                        {
+                            eventRankLoaded(this, EventArgs.Empty);
+                        }
+
+                        stream.Close();
+                    }
                 }
                 catch (Exception error)
                 {

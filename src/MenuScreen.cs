@@ -253,9 +253,8 @@ namespace Bomber
             //Titel
             Vector2 titlePosition = font.MeasureString(menuTitle) / 2;
             // titlePosition holds half the text size and serves as the draw origin, so the 1.25
-            // scale grows the title about its centre. The X here subtracts half of that half-width
-            // from the screen centre.
-            Vector2 titlePosition2 = new Vector2(BomberMain.ScreenWidth / 2 - (int)titlePosition.X / 2, 80);
+            // scale grows the title about its centre, which stands at the screen centre.
+            Vector2 titlePosition2 = new Vector2(BomberMain.ScreenWidth / 2, 80);
 
             Vector2 titleOrigin = titlePosition;
 

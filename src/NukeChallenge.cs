@@ -126,7 +126,7 @@ namespace Bomber
                 }
                 else
                     countString += ":" + (counter.Milliseconds / 10).ToString();
-                Vector2 size = game.ExcaliburFont.MeasureString(countString);
+                Vector2 size = game.BriefFont.MeasureString(countString) * 2f;
                 spriteBatch.DrawString(game.BriefFont, countString, new Vector2(Variable.GUIBarXFirstElement + timer.Width + 5, Variable.GUIBarPosY + (Variable.GUIBarHeight - size.Y) / 2 - 2), Color.BlueViolet,
                     0.0f, Vector2.Zero, 2f, SpriteEffects.None, 1f);
                 

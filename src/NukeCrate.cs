@@ -29,7 +29,8 @@ namespace Bomber
 		/// and is later reused as the delay before detonation is reported.
 		/// </summary>
 		float nukeTimer, countDownTime;
-		int totalNukeCrates = 0, nukeCrateNumber;
+		static int totalNukeCrates = 0;
+		int nukeCrateNumber;
 		string nukeExplodeAnimKey;
 		bool countdownStopped, onlyOnceShake;
 		bool onlyOnce1, onlyOnce2, onlyOnce3, onlyOnce4, onlyOnce5;
@@ -68,8 +69,6 @@ namespace Bomber
 			
 			imageNavn = "Crates/NukeCrate";
 			tanken = game.Tanken;
-			totalNukeCrates++;
-			nukeCrateNumber = totalNukeCrates;
 			CrateType = CrateTypes.NukeCrate;
 			this.countDownTime = countDownTime;
 			nukeTimer = countDownTime;
@@ -82,6 +81,10 @@ namespace Bomber
 
 		protected override void LoadContent()
 		{
+			// Numbered here, as the base constructor loads the content before this class's
+			// constructor body runs.
+			totalNukeCrates++;
+			nukeCrateNumber = totalNukeCrates;
 			if (dollarSymbol == null)
 			{
 				dollarSymbol = game.Content.Load<Texture2D>("CashSymbols/500Dollar");

@@ -156,7 +156,7 @@ namespace Bomber
         {
             if (!onlyOnceNextTime)
             {
-                nextTime = (upperTimeBound1 / 100 * skod.Next(0, 101) + lowerTimeBound1);
+                nextTime = ((upperTimeBound1 - lowerTimeBound1) / 100 * skod.Next(0, 101) + lowerTimeBound1);
                 onlyOnceNextTime = true;
             }
 

@@ -21,14 +21,14 @@ namespace Bomber
         {
             imageNavn = "Crates/CrateRedCross";
 
-            //Til at BlowUp ExcessCrates
-            totalRedCrates += 1;
-            redCrateNumber = totalRedCrates;
-
         }
 
         protected override void LoadContent()
         {
+            //Til at BlowUp ExcessCrates. Numbered here, as the base constructor loads the content
+            // before this constructor body runs.
+            totalRedCrates += 1;
+            redCrateNumber = totalRedCrates;
             //Til ExcessCrates blowUp
             redExplodeAnimKey = "redExplodeAnimKey" + redCrateNumber.ToString();
             game.Cam.AddAnimation(redExplodeAnimKey, "explode_1", new CelCount(4, 4), 10);

@@ -26,7 +26,7 @@ namespace Bomber
         {
             
                 //Open a stream to write the object
-                FileStream fs = (FileStream)container.OpenFile(HighScore.filNavn, FileMode.Create);
+                FileStream fs = (FileStream)container.OpenFile(_fileName, FileMode.Create);
                 XmlSerializer serializer = new XmlSerializer(typeof(HighScore));
                 serializer.Serialize(fs, _highScore);
                 fs.Close();

@@ -361,6 +361,7 @@ namespace Bomber
         {
             onlyOnceSelfDestruct = false;
             onlyOnce3 = false;
+            skod = skod2 = new TimeSpan(0, 0, 3);
 
             this.State = TankStates.stopped;
             this.Position = tankStartPosition;

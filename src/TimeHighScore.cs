@@ -85,9 +85,9 @@ namespace Bomber
 
         public override bool IsAHighscore(long score)
         {
-            // Times are sorted ascending, so a time qualifies when it is not slower than the fifth
-            // row; a tie with scores[4] also returns true.
-            if (score > scores[4])
+            // Times are sorted ascending, so a time qualifies when it is faster than the fifth
+            // row; a tie with scores[4] returns false, as PutScoreIntoHighscore has no slot for it.
+            if (score >= scores[4])
                 return false;
             return true;
         }

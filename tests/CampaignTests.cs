@@ -49,7 +49,7 @@ namespace Bomber.Tests
         }
 
         [Fact]
-        public void HittingTheGreenBalloonInLevel3PromotesToSergeantAndLevel4()
+        public void HittingTheGreenBalloonInLevel3PromotesToSergeantAndLevel4WhereAShotFiredAtOnceRunsOutOfAmmo()
         {
             using (Storage storage = new Storage(false))
             using (BomberMain game = new BomberMain())
@@ -72,6 +72,14 @@ namespace Bomber.Tests
                 GameDriver.Press(game, Keys.Enter);
                 GameDriver.RunUntil(game, () => BomberMain.State == States.Briefing, 2);
                 Assert.IsType<Level4>(game.CurrentLevel);
+
+                GameDriver.Press(game, Keys.Enter);
+                GameDriver.Hold(Keys.Space);
+                game.RunOneFrame();
+                GameDriver.Hold();
+                game.RunOneFrame();
+                Assert.Equal(0, game.NumberOfShots);
+                GameDriver.RunUntil(game, () => BomberMain.State == States.MissionFailed, 6);
             }
         }
 

@@ -56,6 +56,23 @@ namespace Bomber.Tests
         }
 
         [Fact]
+        public void PopTillYouDropSendsItsFirstBalloonWhenItsSpawnTimeIsUp()
+        {
+            using (BomberMain game = new BomberMain())
+            {
+                GameDriver.ToMainMenu(game);
+                GameDriver.Choose(game, Keys.Down);
+                GameDriver.Choose(game);
+                GameDriver.Choose(game);
+                Assert.IsType<RandomChallenge>(game.CurrentChallenge);
+                GameDriver.Press(game, Keys.Enter);
+                GameDriver.Wait(game, 2.2);
+                Assert.Empty(BomberMain.ExistingBalloons);
+                GameDriver.RunUntil(game, () => BomberMain.ExistingBalloons.Count == 1, 2);
+            }
+        }
+
+        [Fact]
         public void AHigherScoreTakesItsPlaceAndPushesTheRestDown()
         {
             HighScore table = new HighScore(0);
@@ -93,6 +110,7 @@ namespace Bomber.Tests
             Assert.Equal(new[] { 30L, 60L, 90L }, table.scores.Take(3).Select(ticks => ticks / TimeSpan.TicksPerSecond));
             Assert.Equal(3000000000L, table.scores[3]);
             Assert.False(new TimeHighScore(TimeSpan.Zero).IsAHighscore(3000000001L));
+            Assert.False(table.IsAHighscore(3000000000L));
         }
     }
 }

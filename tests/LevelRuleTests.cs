@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -48,6 +49,21 @@ namespace Bomber.Tests
                 game.Promote(game.toonBackground);
                 Assert.Equal(Level.Ranks.Captain, Level.Rank);
                 Assert.Equal(States.Promoting, BomberMain.State);
+            }
+        }
+
+        [Fact]
+        public void EachNukeAndRedCrossCrateHasItsOwnExplosion()
+        {
+            using (BomberMain game = LoadedGame())
+            {
+                FieldInfo key = typeof(NukeCrate).GetField("nukeExplodeAnimKey", BindingFlags.NonPublic | BindingFlags.Instance);
+                object first = key.GetValue(new NukeBalloon(game, Vector2.Zero, Vector2.Zero, 0, "ToonBalloon", 1).BalloonCrate);
+                Assert.NotEqual(first, key.GetValue(new NukeBalloon(game, Vector2.Zero, Vector2.Zero, 0, "ToonBalloon", 1).BalloonCrate));
+
+                key = typeof(RedCrossCrate).GetField("redExplodeAnimKey", BindingFlags.NonPublic | BindingFlags.Instance);
+                first = key.GetValue(new RedCrossBalloon(game, Vector2.Zero, Vector2.Zero, 0, "ToonBalloon", 1, 1).BalloonCrate);
+                Assert.NotEqual(first, key.GetValue(new RedCrossBalloon(game, Vector2.Zero, Vector2.Zero, 0, "ToonBalloon", 1, 1).BalloonCrate));
             }
         }
 

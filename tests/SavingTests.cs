@@ -108,6 +108,8 @@ namespace Bomber.Tests
             using (Storage storage = new Storage(true))
             using (BomberMain game = new BomberMain())
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(storage.SaveFile(TNTChallenge.highScoreFileName)));
+                File.WriteAllText(storage.SaveFile(TNTChallenge.highScoreFileName), "not a table");
                 GameDriver.ToMainMenu(game);
                 Level.Rank = Level.Ranks.Sergeant;
                 GameDriver.Choose(game, Keys.Down);
@@ -146,7 +148,11 @@ namespace Bomber.Tests
                 HighScore[] shown = (HighScore[])screen.GetType().GetField("highScores", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
                 Assert.Equal("AAA", shown[1].name[0]);
                 Assert.Equal("---", shown[0].name[0]);
+                Assert.Equal("---", shown[2].name[0]);
                 GameDriver.RunUntil(game, () => !Guide.IsVisible, 2);
+                GameDriver.Press(game, Keys.B);
+                GameDriver.Wait(game, 0.5);
+                Assert.Equal("ChallengeMenuScreen", game.ScreenBoss.GetScreens().Last().GetType().Name);
             }
         }
     }
