@@ -66,7 +66,7 @@ namespace Bomber.Tests
                 GameDriver.Choose(game);
                 Assert.IsType<RandomChallenge>(game.CurrentChallenge);
                 GameDriver.Press(game, Keys.Enter);
-                GameDriver.Wait(game, 2.2);
+                GameDriver.Wait(game, 2.0);
                 Assert.Empty(BomberMain.ExistingBalloons);
                 GameDriver.RunUntil(game, () => BomberMain.ExistingBalloons.Count == 1, 2);
             }
