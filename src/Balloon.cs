@@ -197,8 +197,8 @@ namespace Bomber
 
         void game_BalloonHit(object sender, EventArgs e)
         {
-            Balloon theball = (Balloon)sender;
-            theball.isFinite = false;
+            Balloon balloon = (Balloon)sender;
+            balloon.isFinite = false;
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace Bomber
         public delegate void ContentLoader();
         #region Fælles variable
         private const float timeShooting = 0.5f;
-        TimeSpan kostald;
+        TimeSpan introTime;
         public int levelNmbToStart = 3;
         
         byte introAlpha;
@@ -51,9 +51,9 @@ namespace Bomber
         public Texture2D GUIAmmo;
         public Texture2D GUIDollars_green;
         public Texture2D pressAToContinue;
-        RenderTarget2D zenvador;
+        RenderTarget2D shakeRenderTarget;
         TimeSpan counter;
-        double counterSkod;
+        double shakeCounter;
         int? MUPulledMenuChoosen;
         public event EventHandler CrateHit;
         public event EventHandler CannonFlewOutOfScreen;
@@ -89,7 +89,7 @@ namespace Bomber
 
         public MainMenuScreen mainMenu;
         PauseScreen pauseMenu;
-        GamerServicesComponent slesk;
+        GamerServicesComponent gamerServices;
        
 #endregion
 
@@ -101,16 +101,16 @@ namespace Bomber
             if (GameLoaded != null)
             GameLoaded(this, EventArgs.Empty);
         }
-        public void ActivateNukeDisarmed(Crate krateret)
+        public void ActivateNukeDisarmed(Crate crate)
         {
             if (nukeDisarmed != null)
-                nukeDisarmed(krateret, EventArgs.Empty);
+                nukeDisarmed(crate, EventArgs.Empty);
         }
 
-        public void ActivateExitedPauseScreen(PauseScreen kloning)
+        public void ActivateExitedPauseScreen(PauseScreen pauseScreen)
         {
             if (eventExitedPauseScreen != null)
-                eventExitedPauseScreen(kloning, EventArgs.Empty);
+                eventExitedPauseScreen(pauseScreen, EventArgs.Empty);
         }
 
 
@@ -120,10 +120,10 @@ namespace Bomber
                 CannonBallFlewOutOfScreen(balle, EventArgs.Empty);
         }
 
-        public void ActivateNukeDetonated(Crate krateret)
+        public void ActivateNukeDetonated(Crate crate)
         {
             if (NukeDetonated != null)
-                NukeDetonated(krateret, EventArgs.Empty);
+                NukeDetonated(crate, EventArgs.Empty);
         }
 
         public void ActivateTimedBalloonDied(Balloon balle)
@@ -269,8 +269,8 @@ namespace Bomber
             MediaPlayer.Stop();
             Cam.AddAnimation("TankRoll", "TankRoll", new CelCount(2, 1), 10);
             Cam.PlayLoop("TankRoll");
-            this.Tank = new Tank(this, new Vector2(0.5f * ScreenWidth, 0.75f * ScreenHeight), new Vector2(0, 0), 0f, "Tank", 1.0f, canonSpeed);
-            this.TankTube = new TankTube(this, new Vector2(this.Tank.Position.X + 9, this.Tank.Position.Y - 19), new Vector2(0, 0), 0f, "Cannontue", 1.0f, canonSpeed / 1);
+            this.Tank = new Tank(this, new Vector2(0.5f * ScreenWidth, 0.75f * ScreenHeight), Vector2.Zero, 0f, "Tank", 1.0f, canonSpeed);
+            this.TankTube = new TankTube(this, new Vector2(this.Tank.Position.X + 9, this.Tank.Position.Y - 19), Vector2.Zero, 0f, "Cannontue", 1.0f, canonSpeed);
 
             this.Tank.tube = this.TankTube;
             this.Components.Add(this.Tank);
@@ -324,7 +324,7 @@ namespace Bomber
         public Color miliGreen = new Color(75, 83, 32);
         #endregion
 
-        #region Hovedtzrukkevaliderkredsenspilfunktionerklasse
+        #region Konstruktør og indlæsning
         public BomberMain()
         {
             game = this;
@@ -334,8 +334,8 @@ namespace Bomber
             graphics.PreferredBackBufferWidth = 800;
             graphics.PreferredBackBufferHeight = 600;
             graphics.IsFullScreen = true;
-            slesk = new GamerServicesComponent(this);
-            Components.Add(slesk);
+            gamerServices = new GamerServicesComponent(this);
+            Components.Add(gamerServices);
             this.IsFixedTimeStep = false;
             graphics.SynchronizeWithVerticalRetrace = true;
             Content.RootDirectory = "Content";
@@ -380,9 +380,9 @@ namespace Bomber
 
 
             this.Tank = new Tank(this, new Vector2(0.5f * ScreenWidth, 0.75f * ScreenHeight),
-                                  new Vector2(0, 0), 0f, "Tank", 1.0f,canonSpeed);
+                                  Vector2.Zero, 0f, "Tank", 1.0f,canonSpeed);
             this.TankTube = new TankTube(this, new Vector2(this.Tank.Position.X + 9, this.Tank.Position.Y - 19),
-                                         new Vector2(0, 0), 0f, "Cannontue", 1.0f, canonSpeed / 1);
+                                         Vector2.Zero, 0f, "Cannontue", 1.0f, canonSpeed);
             this.Tank.tube = this.TankTube;
             ulriksEngine = new AudioEngine("Content\\AudioXBOX\\bomber.xgs"); // AudioXBOX
             GameSound = new SoundBank(ulriksEngine, "Content\\AudioXBOX\\bomberSound.xsb");
@@ -906,16 +906,16 @@ namespace Bomber
         public void fillGUIBar()
         {
 
-            spriteBatch.Draw(this.GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+            spriteBatch.Draw(this.GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
             spriteBatch.Draw(GUIDollars_green, new Vector2(30 + 50, 515), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
-            spriteBatch.DrawString(excaliburFont, Points.ToString(), new Vector2(30 + 50 + GUIDollars_green.Width + 5, 515), Color.BlueViolet, 0f, new Vector2(0, 0), 1f, SpriteEffects.None, .95f);
+            spriteBatch.DrawString(excaliburFont, Points.ToString(), new Vector2(30 + 50 + GUIDollars_green.Width + 5, 515), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
 
             DrawLifes();
 
-            spriteBatch.Draw(GUIAmmo, new Vector2((ScreenWidth * 0.9f - GUIAmmo.Width), 515), null, Color.White, 0.0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 1f);
-            string skodBajserdrengkåd = numberOfShots.ToString();
-            Vector2 korrundknab = excaliburFont.MeasureString(skodBajserdrengkåd);
-            spriteBatch.DrawString(excaliburFont, numberOfShots.ToString(), new Vector2(ScreenWidth * 0.9f - GUIAmmo.Width - 5 - korrundknab.X, 515), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.Draw(GUIAmmo, new Vector2((ScreenWidth * 0.9f - GUIAmmo.Width), 515), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
+            string shotsText = numberOfShots.ToString();
+            Vector2 shotsTextSize = excaliburFont.MeasureString(shotsText);
+            spriteBatch.DrawString(excaliburFont, numberOfShots.ToString(), new Vector2(ScreenWidth * 0.9f - GUIAmmo.Width - 5 - shotsTextSize.X, 515), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
         }
 
         public void GoToMenu()
@@ -1002,7 +1002,7 @@ namespace Bomber
             }
             if (isPaused)
             {
-                slesk.Update(gameTime);
+                gamerServices.Update(gameTime);
                 
                 if (!Guide.IsVisible)
                 {
@@ -1015,7 +1015,7 @@ namespace Bomber
 
             if (!onlyOnceLoad)
             {
-                zenvador = new RenderTarget2D(GraphicsDevice, 800, 600);
+                shakeRenderTarget = new RenderTarget2D(GraphicsDevice, 800, 600);
                 onlyOnceLoad = true;
                 logoSound.Play();
                 input.Update(gameTime);
@@ -1023,18 +1023,18 @@ namespace Bomber
             if (State == States.Introduction)
             {
                 input.Update(gameTime);
-                kostald += gameTime.ElapsedGameTime;
-                if (kostald < Variable.introFadeInTime)
+                introTime += gameTime.ElapsedGameTime;
+                if (introTime < Variable.introFadeInTime)
                 {
-                    introAlpha = (byte)(kostald.TotalMilliseconds * Variable.aIn * 255f);
+                    introAlpha = (byte)(introTime.TotalMilliseconds * Variable.aIn * 255f);
                 }
-                else if (kostald < Variable.introFadeInTime + Variable.introStayTime)
+                else if (introTime < Variable.introFadeInTime + Variable.introStayTime)
                 {
                     introAlpha = 255;
                 }
-                else if (kostald < Variable.introFadeInTime + Variable.introStayTime + Variable.introFadeOutTime)
+                else if (introTime < Variable.introFadeInTime + Variable.introStayTime + Variable.introFadeOutTime)
                 {
-                    introAlpha = (byte)(255 - 255 * Variable.aOut * (kostald.TotalMilliseconds - (Variable.introFadeInTime.TotalMilliseconds + Variable.introStayTime.TotalMilliseconds)));
+                    introAlpha = (byte)(255 - 255 * Variable.aOut * (introTime.TotalMilliseconds - (Variable.introFadeInTime.TotalMilliseconds + Variable.introStayTime.TotalMilliseconds)));
                 }
                 else
                 {
@@ -1098,18 +1098,18 @@ namespace Bomber
             }
             else if (State == States.LocalProfile && !onlyOnceRom && !Guide.IsVisible)
             {
-                List<string> imageList = new List<string>();
-                imageList.Add("Continue without saving");
-                imageList.Add("Go Back");
-                Guide.BeginShowMessageBox("Not a XBox-Live Profile", "The profile you have selected is not logged into XBox-live. You can play the game, but will be unable to save your progress.", imageList, 0, MessageBoxIcon.None, new AsyncCallback(localCallBack), null);
+                List<string> buttons = new List<string>();
+                buttons.Add("Continue without saving");
+                buttons.Add("Go Back");
+                Guide.BeginShowMessageBox("Not a XBox-Live Profile", "The profile you have selected is not logged into XBox-live. You can play the game, but will be unable to save your progress.", buttons, 0, MessageBoxIcon.None, new AsyncCallback(localCallBack), null);
 
                 onlyOnceRom = true;
             }
             else if (State == States.TrialMode && !onlyOnceTrial && !Guide.IsVisible)
             {
-                List<string> imageList = new List<string>();
-                imageList.Add("Continue");
-                Guide.BeginShowMessageBox("Running in trial mode", "You are playing in trial mode. This means that you cannot save your progress or highscores. To enable this feature buy the full version.", imageList, 0, MessageBoxIcon.None, new AsyncCallback(TrialCallback), null);
+                List<string> buttons = new List<string>();
+                buttons.Add("Continue");
+                Guide.BeginShowMessageBox("Running in trial mode", "You are playing in trial mode. This means that you cannot save your progress or highscores. To enable this feature buy the full version.", buttons, 0, MessageBoxIcon.None, new AsyncCallback(TrialCallback), null);
 
                 onlyOnceRom = true;
             }
@@ -1263,13 +1263,13 @@ namespace Bomber
                 if (!IsActive)
                 {
                     input.Update(gameTime);
-                    slesk.Update(gameTime);
+                    gamerServices.Update(gameTime);
                     return;
                 }
                 if (!input.GamePads[currentPlayerIndex].IsConnected)
                 {
                     input.Update(gameTime);
-                    slesk.Update(gameTime);
+                    gamerServices.Update(gameTime);
                     return;
                 }
 
@@ -1343,10 +1343,10 @@ namespace Bomber
 
 					if (input.GamePads[currentPlayerIndex].ThumbSticks.Left.X != 0)
                     {
-                        Tank.velocity.X = TankTube.velocity.X = (float)input.GamePads[currentPlayerIndex].ThumbSticks.Left.X * 80f;
+                        Tank.velocity.X = TankTube.velocity.X = input.GamePads[currentPlayerIndex].ThumbSticks.Left.X * 80f;
                         Cam.GetAnimation("TankRoll").FramesPerSecond = (int)(0.15f * 1.25f * Math.Abs(Tank.velocity.X) + 3f);
                         Tank.State = Bomber.Tank.TankStates.rolling;
-						tankDrive.Pitch = (float)(0.0125f * Math.Abs(Tank.velocity.X) + 0);
+						tankDrive.Pitch = 0.0125f * Math.Abs(Tank.velocity.X);
                     }
                     else
                     {
@@ -1375,16 +1375,14 @@ namespace Bomber
                     {
                         if (input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.Y >= 0)
                         {
-							float x = 0;
-							float y = 0;
-							x = input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.X;
-							y = input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.Y;
-							float radialnøgle = (float)(Math.Pow(x, 2) + Math.Pow(y, 2));
-							if (radialnøgle > 0.7f)
+							float x = input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.X;
+							float y = input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.Y;
+							float stickLengthSquared = (float)(Math.Pow(x, 2) + Math.Pow(y, 2));
+							if (stickLengthSquared > 0.7f)
 							{
 								if (input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.X >= 0)
 								{
-									TankTube.Angle = 3.1415927f - (float)Math.Atan(input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.Y / input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.X);
+									TankTube.Angle = MathHelper.Pi - (float)Math.Atan(input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.Y / input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.X);
 								}
 								else
 								{
@@ -1404,7 +1402,7 @@ namespace Bomber
                                 CannonBall cannonBall = new CannonBall(this, TankTube.Angle, TankTube.Position);
                                 Components.Add(cannonBall);
                                 ExistingCannonBalls.Add(cannonBall);
-                                timeForNextShot = 0.5f;
+                                timeForNextShot = timeShooting;
                                 Cam.PlayOnce("TankFire");
                                 GameSound.PlayCue("tankShoot");
                                 this.TankTube.State = Bomber.TankTube.States.Firing;
@@ -1442,7 +1440,7 @@ namespace Bomber
             }
             if (isScreenShaking)
             {
-                GraphicsDevice.SetRenderTarget(zenvador);
+                GraphicsDevice.SetRenderTarget(shakeRenderTarget);
 
             }
 
@@ -1456,20 +1454,20 @@ namespace Bomber
             else if (State == States.Controls)
             {
                 spriteBatch.Begin();
-                spriteBatch.Draw(toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
 
 
                 spriteBatch.Draw(controls,
                    new Vector2((ScreenWidth - controls.Width) / 2, (ScreenHeight - controls.Height) / 2 - 130), null,
-                    Color.White, 0f, new Vector2(), 1f, SpriteEffects.None, .1f);
-                spriteBatch.Draw(GUIBar, this.GUIDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.94f);
+                    Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, .1f);
+                spriteBatch.Draw(GUIBar, this.GUIDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.94f);
                 string message = "Press escape to return to menu";
                 Vector2 meet = briefFont.MeasureString(message);
                 spriteBatch.DrawString(
                    briefFont,
                    message,
                    new Vector2((ScreenWidth - meet.X) / 2, (ScreenHeight - GUIBarHeight + (GUIBarHeight - meet.Y) / 2)),
-                   miliGreen, 0f, new Vector2(), 1f, SpriteEffects.None, .95f);
+                   miliGreen, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
 
 
 
@@ -1481,7 +1479,7 @@ namespace Bomber
                 spriteBatch.Begin();
                 spriteBatch.Draw(MainMenuBackground, toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
                 ScrollBoss.Draw("CloudScrolling", spriteBatch, Variable.skyLayerLow);
-                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
                 drawPressAToContinue();
               
                
@@ -1493,11 +1491,11 @@ namespace Bomber
             {
                 spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
                 //metode for gui bar
-                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
                
                 //toonbackground here
                 spriteBatch.Draw(toonBackground, this.toonBackgroundDestinationRectangle, null,
-                                        Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.1f);
+                                        Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
                 drawPressAToContinue();
                 DrawBriefMessage(briefMessage, Color.Green);
                 spriteBatch.End();
@@ -1509,8 +1507,8 @@ namespace Bomber
             {
                 spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
                 //metode for gui bar
-                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.1f);
-                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
                 drawPressAToContinue();
                 this.DrawOverlay("MISSION ACCOMPLISHED");
                 spriteBatch.End();
@@ -1519,8 +1517,8 @@ namespace Bomber
             else if (State == States.MissionFailed)
             {
                 spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
-                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.1f);
-                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
                 drawPressAToContinue();
                 if (failMessage.Length > 0)
                 {
@@ -1537,8 +1535,8 @@ namespace Bomber
             {
                 spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
                 //metode for gui bar
-                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
-                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
                 drawPressAToContinue();
 
                 this.DrawOverlay("Game Over");
@@ -1555,11 +1553,11 @@ namespace Bomber
                 briefFont,
                 "Press enter key to continue",
                 new Vector2((ScreenWidth - meet.X) / 2, (ScreenHeight - GUIBarHeight + (GUIBarHeight - meet.Y) / 2)),
-                miliGreen, 0f, new Vector2(0, 0), 1f, SpriteEffects.None, .95f);
-                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.1f);
+                miliGreen, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
+                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
 
                 //metode for gui bar
-                spriteBatch.Draw(this.GUIBar, this.GUIDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.94f);
+                spriteBatch.Draw(this.GUIBar, this.GUIDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.94f);
                 DrawBriefMessage(briefMessage, Color.Red);
                 spriteBatch.End();
                 return;
@@ -1568,10 +1566,10 @@ namespace Bomber
             {
                 spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
                 
-                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, Variable.backgroundLayer);
+                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, Variable.backgroundLayer);
                 ScrollBoss.Draw("CloudScrolling", spriteBatch, Variable.skyLayerLow);
                 ScrollBoss.Draw("CloudScrolling2", spriteBatch, Variable.skyLayerHigh);
-                spriteBatch.Draw(GUIBar, this.GUIDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.94f);
+                spriteBatch.Draw(GUIBar, this.GUIDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.94f);
                 if (CurrentLevel != null)
                 {
                     fillGUIBar();
@@ -1596,8 +1594,8 @@ namespace Bomber
             {
 
                 spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
-                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.1f);
-                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
                 spriteBatch.Draw(promoteTexture, Vector2.Zero, null, Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, .5f);
                 drawPressAToContinue();
                 spriteBatch.End();
@@ -1631,7 +1629,7 @@ namespace Bomber
                     }
                 }
                 spriteBatch.Draw(toonBackground, toonBackgroundDestinationRectangle, null,
-                    Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, Variable.backgroundLayer);
+                    Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, Variable.backgroundLayer);
                 ScrollBoss.Draw("CloudScrolling", spriteBatch, Variable.skyLayerLow);
                 ScrollBoss.Draw("CloudScrolling2", spriteBatch, Variable.skyLayerHigh);
                 if (CurrentLevel != null)
@@ -1649,9 +1647,9 @@ namespace Bomber
                 GraphicsDevice.SetRenderTarget(null);
                 GraphicsDevice.Clear(Color.Black);
                 spriteBatch.Begin();
-                counterSkod += gameTime.ElapsedGameTime.TotalMilliseconds / 50;
-                spriteBatch.Draw((Texture2D)zenvador, new Vector2(Variable.shakeDepth * Variable.shakeX * (float)Math.Sin(Variable.shakingSpeed * counterSkod),
-                                  Variable.shakeDepth * Variable.shakeY * (float)Math.Sin(Variable.shakingSpeed * counterSkod)), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 0.9f);
+                shakeCounter += gameTime.ElapsedGameTime.TotalMilliseconds / 50;
+                spriteBatch.Draw(shakeRenderTarget, new Vector2(Variable.shakeDepth * Variable.shakeX * (float)Math.Sin(Variable.shakingSpeed * shakeCounter),
+                                  Variable.shakeDepth * Variable.shakeY * (float)Math.Sin(Variable.shakingSpeed * shakeCounter)), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 0.9f);
                
                 if (Variable.shakeDepth != 0)
                     Variable.shakeDepth -= (float)(gameTime.ElapsedGameTime.TotalMilliseconds / 2500);
@@ -1666,7 +1664,7 @@ namespace Bomber
 
         public void drawPressAToContinue()
         {
-            spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.92f);
+            spriteBatch.Draw(GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.92f);
             spriteBatch.Draw(pressAToContinue, new Vector2((ScreenWidth - pressAToContinue.Width) / 2, Variable.GUIBarPosY + (Variable.GUIBarHeight - pressAToContinue.Height) / 2), null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
         }
 
@@ -1729,7 +1727,7 @@ namespace Bomber
             int x = (int)(ScreenCenter.X - Variable.briefBarWidth / 2);
             Rectangle briefRectangle = new Rectangle(x, Variable.briefBarPosY, Variable.briefBarWidth, Variable.briefBarHeight);
 
-            spriteBatch.Draw(briefBar, briefRectangle, null, Color.White, 0.0f, new Vector2(0, 0), SpriteEffects.None, 0.89f);
+            spriteBatch.Draw(briefBar, briefRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.89f);
             string[] text = message.Split(new[] { "\n" }, StringSplitOptions.None);
             Vector2 textSize = briefFont.MeasureString("teststreng");
             int yValue = 20;
@@ -1747,11 +1745,11 @@ namespace Bomber
         {
             string[] total = textToWrite.Split(new[] { "\n" }, StringSplitOptions.None);
             string longestLine = total[0];
-            foreach (string hej in total)
+            foreach (string line in total)
             {
-                if (hej.Length > longestLine.Length)
+                if (line.Length > longestLine.Length)
                 {
-                    longestLine = hej;
+                    longestLine = line;
                 }
             }
             Vector2 textSizeVar = excaliburFont.MeasureString(longestLine);
@@ -1774,11 +1772,11 @@ namespace Bomber
         {
             string[] total = textToWrite.Split(new[] { "\n" }, StringSplitOptions.None);
             string longestLine = total[0];
-            foreach (string hej in total)
+            foreach (string line in total)
             {
-                if (hej.Length > longestLine.Length)
+                if (line.Length > longestLine.Length)
                 {
-                    longestLine = hej;
+                    longestLine = line;
                 }
             }
             Vector2 textSizeVar = excaliburFont.MeasureString(longestLine);

@@ -66,35 +66,35 @@ namespace Bomber
 			// any time beyond TimePerFrame is discarded.
 			foreach (KeyValuePair<string, CelAnimation> current in this.animations)
 			{
-				CelAnimation value = current.Value;
-				if (value.CelAnimationState != CelAnimationStates.paused)
+				CelAnimation animation = current.Value;
+				if (animation.CelAnimationState != CelAnimationStates.paused)
 				{
-					if (value.CelAnimationState == CelAnimationStates.looping)
+					if (animation.CelAnimationState == CelAnimationStates.looping)
 					{
-						value.TotalElapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
-						if (value.TotalElapsedTime > value.TimePerFrame)
+						animation.TotalElapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
+						if (animation.TotalElapsedTime > animation.TimePerFrame)
 						{
-							value.Frame++;
+							animation.Frame++;
 							// Wraps the frame: with 8 cels, frame 7 steps to 8 and becomes 0.
-							value.Frame %= value.NumberOfCels;
-							value.TotalElapsedTime = 0f;
+							animation.Frame %= animation.NumberOfCels;
+							animation.TotalElapsedTime = 0f;
 						}
 					}
-					if (value.CelAnimationState == CelAnimationStates.playing)
+					if (animation.CelAnimationState == CelAnimationStates.playing)
 					{
-						value.TotalElapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
-						if (value.TotalElapsedTime > value.TimePerFrame)
+						animation.TotalElapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
+						if (animation.TotalElapsedTime > animation.TimePerFrame)
 						{
-							value.Frame++;
+							animation.Frame++;
 							// A play-once animation stops after its last cel. With 8 cels, frame 7
 							// steps to 8, the state becomes paused and Update goes on to the next
 							// animation, leaving Frame at 8 until PlayOnce sets it back to 0.
-							if (value.Frame == value.NumberOfCels)
+							if (animation.Frame == animation.NumberOfCels)
 							{
-								value.CelAnimationState = CelAnimationStates.paused;
+								animation.CelAnimationState = CelAnimationStates.paused;
 								continue;
 							}
-							value.TotalElapsedTime = 0f;
+							animation.TotalElapsedTime = 0f;
 						}
 					}
 				}
@@ -118,14 +118,12 @@ namespace Bomber
 					// -1. Worked example: Frame 5, FirstCelX 1, FirstCelY 1, 4 cels per row and 64
 					// by 64 cels give index 5, column 1 and row 1, so the source rectangle is (64,
 					// 64, 64, 64).
-					int num = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
-					int num2 = num % celAnimation.CelsPerRow;
-					int x = num2 * celAnimation.CelWidth;
-					int num3 = num / celAnimation.CelsPerRow;
-					int y = (num3 + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
-					Rectangle value = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
+					int celIndex = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
+					int x = celIndex % celAnimation.CelsPerRow * celAnimation.CelWidth;
+					int y = (celIndex / celAnimation.CelsPerRow + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
+					Rectangle sourceRectangle = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
 					// The cel is drawn at its own size, with its top-left corner at position.
-					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X, (int)position.Y, celAnimation.CelWidth, celAnimation.CelHeight), new Rectangle?(value), color, 0f, new Vector2(0f, 0f), SpriteEffects.None, layer);
+					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X, (int)position.Y, celAnimation.CelWidth, celAnimation.CelHeight), sourceRectangle, color, 0f, Vector2.Zero, SpriteEffects.None, layer);
 				}
 			}
 		}
@@ -141,13 +139,11 @@ namespace Bomber
 				CelAnimation celAnimation = this.animations[animationKey];
 				if (celAnimation.Frame < 15)
 				{
-					int num = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
-					int num2 = num % celAnimation.CelsPerRow;
-					int x = num2 * celAnimation.CelWidth;
-					int num3 = num / celAnimation.CelsPerRow;
-					int y = (num3 + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
-					Rectangle value = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
-					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)explosionCenter.X, (int)explosionCenter.Y, size * celAnimation.CelWidth, size * celAnimation.CelHeight), new Rectangle?(value), color, 0f, new Vector2(0f, 0f), SpriteEffects.None, 1f);
+					int celIndex = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
+					int x = celIndex % celAnimation.CelsPerRow * celAnimation.CelWidth;
+					int y = (celIndex / celAnimation.CelsPerRow + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
+					Rectangle sourceRectangle = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
+					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)explosionCenter.X, (int)explosionCenter.Y, size * celAnimation.CelWidth, size * celAnimation.CelHeight), sourceRectangle, color, 0f, Vector2.Zero, SpriteEffects.None, 1f);
 				}
 			}
 		}
@@ -158,16 +154,14 @@ namespace Bomber
 				CelAnimation celAnimation = this.animations[animationKey];
 				if (celAnimation.Frame < 15)
 				{
-					int num = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
-					int num2 = num % celAnimation.CelsPerRow;
-					int x = num2 * celAnimation.CelWidth;
-					int num3 = num / celAnimation.CelsPerRow;
-					int y = (num3 + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
-					Rectangle value = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
+					int celIndex = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
+					int x = celIndex % celAnimation.CelsPerRow * celAnimation.CelWidth;
+					int y = (celIndex / celAnimation.CelsPerRow + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
+					Rectangle sourceRectangle = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
 					// The destination is centred on center and the cel is stretched to fit it:
 					// center (400, 300) with width 100 and height 50 gives the rectangle (350,
 					// 275, 100, 50).
-					spritebatch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)((float)center.X - 0.5f * (float)width), (int)((float)center.Y - 0.5f * (float)height), width, height), new Rectangle?(value), Color.White, 0f, new Vector2(0f, 0f), SpriteEffects.None, Variable.RedExplodeLayer);
+					spritebatch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)(center.X - 0.5f * width), (int)(center.Y - 0.5f * height), width, height), sourceRectangle, Color.White, 0f, Vector2.Zero, SpriteEffects.None, Variable.RedExplodeLayer);
 				}
 			}
 		}
@@ -178,17 +172,15 @@ namespace Bomber
 				CelAnimation celAnimation = this.animations[animationKey];
 				if (celAnimation.Frame < 15)
 				{
-					int num = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
-					int num2 = num % celAnimation.CelsPerRow;
-					int x = num2 * celAnimation.CelWidth;
-					int num3 = num / celAnimation.CelsPerRow;
-					int y = (num3 + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
-					Rectangle value = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
+					int celIndex = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
+					int x = celIndex % celAnimation.CelsPerRow * celAnimation.CelWidth;
+					int y = (celIndex / celAnimation.CelsPerRow + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
+					Rectangle sourceRectangle = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
 					// Stretches the same cel twice. The first is a 200 by 350 column whose
 					// top-left corner is 100 left of and 300 above position. The second is a 600
 					// by 70 band whose top-left corner is 300 left of and 300 above it.
-					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 100, (int)position.Y - 300, 200, 350), new Rectangle?(value), color, 0f, new Vector2(0f, 0f), SpriteEffects.None, Variable.explode_1);
-					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 300, (int)position.Y - 300, 600, 70), new Rectangle?(value), color, 0f, new Vector2(0f, 0f), SpriteEffects.None, 0.31f);
+					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 100, (int)position.Y - 300, 200, 350), sourceRectangle, color, 0f, Vector2.Zero, SpriteEffects.None, Variable.explode_1);
+					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 300, (int)position.Y - 300, 600, 70), sourceRectangle, color, 0f, Vector2.Zero, SpriteEffects.None, 0.31f);
 				}
 			}
 		}
@@ -199,16 +191,14 @@ namespace Bomber
 				CelAnimation celAnimation = this.animations[animationKey];
 				if (celAnimation.Frame < 15)
 				{
-					int num = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
-					int num2 = num % celAnimation.CelsPerRow;
-					int x = num2 * celAnimation.CelWidth;
-					int num3 = num / celAnimation.CelsPerRow;
-					int y = (num3 + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
-					Rectangle value = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
+					int celIndex = celAnimation.Frame + celAnimation.CelRange.FirstCelX - 1;
+					int x = celIndex % celAnimation.CelsPerRow * celAnimation.CelWidth;
+					int y = (celIndex / celAnimation.CelsPerRow + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
+					Rectangle sourceRectangle = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
 					// Draws the same two shapes as DrawNuke, but at the fixed depths 0.98 and
 					// 0.99.
-					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 100, (int)position.Y - 300, 200, 350), new Rectangle?(value), color, 0f, new Vector2(0f, 0f), SpriteEffects.None, 0.98f);
-					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 300, (int)position.Y - 300, 600, 70), new Rectangle?(value), color, 0f, new Vector2(0f, 0f), SpriteEffects.None, 0.99f);
+					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 100, (int)position.Y - 300, 200, 350), sourceRectangle, color, 0f, Vector2.Zero, SpriteEffects.None, 0.98f);
+					batch.Draw(this.textures[celAnimation.TextureName], new Rectangle((int)position.X - 300, (int)position.Y - 300, 600, 70), sourceRectangle, color, 0f, Vector2.Zero, SpriteEffects.None, 0.99f);
 				}
 			}
 		}
@@ -222,19 +212,17 @@ namespace Bomber
 				CelAnimation celAnimation = this.animations[animationKey];
 				if (celAnimation.Frame < 15)
 				{
-					int num = Math.Min(celAnimation.Frame, celAnimation.NumberOfCels - 1) + celAnimation.CelRange.FirstCelX - 1;
-					int num2 = num % celAnimation.CelsPerRow;
-					int x = num2 * celAnimation.CelWidth;
-					int num3 = num / celAnimation.CelsPerRow;
-					int y = (num3 + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
-					Rectangle value = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
+					int celIndex = Math.Min(celAnimation.Frame, celAnimation.NumberOfCels - 1) + celAnimation.CelRange.FirstCelX - 1;
+					int x = celIndex % celAnimation.CelsPerRow * celAnimation.CelWidth;
+					int y = (celIndex / celAnimation.CelsPerRow + celAnimation.CelRange.FirstCelY - 1) * celAnimation.CelHeight;
+					Rectangle sourceRectangle = new Rectangle(x, y, celAnimation.CelWidth, celAnimation.CelHeight);
 					if (flip)
 					{
-						batch.Draw(this.textures[celAnimation.TextureName], position, new Rectangle?(value), color, rotation, imageCenter, 1f, SpriteEffects.FlipHorizontally, layerDepth);
+						batch.Draw(this.textures[celAnimation.TextureName], position, sourceRectangle, color, rotation, imageCenter, 1f, SpriteEffects.FlipHorizontally, layerDepth);
 					}
 					else
 					{
-						batch.Draw(this.textures[celAnimation.TextureName], position, new Rectangle?(value), color, rotation, imageCenter, 1f, SpriteEffects.None, layerDepth);
+						batch.Draw(this.textures[celAnimation.TextureName], position, sourceRectangle, color, rotation, imageCenter, 1f, SpriteEffects.None, layerDepth);
 					}
 				}
 			}

@@ -14,7 +14,7 @@ namespace Bomber
         private LoadAllHighscores _loadAllHighscores;
         HighScore[] highScores;
         TimeHighScore nukeChalHighScore;
-        RenderTarget2D[] julestads;
+        RenderTarget2D[] tableRenderTargets;
         private LoadHighScore loader1;
         private LoadHighScore loader2;
         private LoadHighScore loader3;
@@ -40,10 +40,10 @@ namespace Bomber
             IsPopup = true;
 
             highScores = new HighScore[3];
-            julestads = new RenderTarget2D[4];
+            tableRenderTargets = new RenderTarget2D[4];
             for (int i = 0; i < 4; i++)
             {
-                julestads[i] = new RenderTarget2D(game.GraphicsDevice, 800, 600);
+                tableRenderTargets[i] = new RenderTarget2D(game.GraphicsDevice, 800, 600);
             }
             
             
@@ -80,9 +80,9 @@ namespace Bomber
 
         public override void UnloadContent()
         {
-            foreach (RenderTarget2D julestad in julestads)
+            foreach (RenderTarget2D tableRenderTarget in tableRenderTargets)
             {
-                julestad.Dispose();
+                tableRenderTarget.Dispose();
             }
         }
 
@@ -107,22 +107,22 @@ namespace Bomber
             
                 BomberMain.SpriteBatch.End();
                 //Tegn Tank HS nr 1
-                game.GraphicsDevice.SetRenderTarget(julestads[0]);
+                game.GraphicsDevice.SetRenderTarget(tableRenderTargets[0]);
                 BomberMain.SpriteBatch.Begin();
                 highScores[0].DrawHighscore(BomberMain.SpriteBatch, game);
                 BomberMain.SpriteBatch.End();
                 //Tegn Tank HS nr 2
-                game.GraphicsDevice.SetRenderTarget(julestads[1]);
+                game.GraphicsDevice.SetRenderTarget(tableRenderTargets[1]);
                 BomberMain.SpriteBatch.Begin();
                 highScores[1].DrawHighscore(BomberMain.SpriteBatch, game);
                 BomberMain.SpriteBatch.End();
                 //Tegn Nuke
-                game.GraphicsDevice.SetRenderTarget(julestads[2]);
+                game.GraphicsDevice.SetRenderTarget(tableRenderTargets[2]);
                 BomberMain.SpriteBatch.Begin();
                 nukeChalHighScore.DrawHighscore(BomberMain.SpriteBatch, game);
                 BomberMain.SpriteBatch.End();
                 //Tegn Tower HS
-                game.GraphicsDevice.SetRenderTarget(julestads[3]);
+                game.GraphicsDevice.SetRenderTarget(tableRenderTargets[3]);
                 BomberMain.SpriteBatch.Begin();
                 highScores[2].DrawHighscore(BomberMain.SpriteBatch, game);
                 BomberMain.SpriteBatch.End();
@@ -158,22 +158,22 @@ namespace Bomber
                     null, Variable.ChalTitleColor, 0f, new Vector2(0, 0), SpriteEffects.None, 1f);
 
                 //Highscores-------
-                BomberMain.SpriteBatch.Draw(julestads[0], new Rectangle(Variable.ChalleftMargin,
+                BomberMain.SpriteBatch.Draw(tableRenderTargets[0], new Rectangle(Variable.ChalleftMargin,
                      Variable.ChalupperMargin + Variable.ChaltitleHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
                             0f, new Vector2(0, 0), SpriteEffects.None, 1f);
 
-                BomberMain.SpriteBatch.Draw(julestads[1], new Rectangle(Variable.ChalleftMargin + Variable.ChalHighScoreWidth + Variable.ChalXSpaceBetween,
+                BomberMain.SpriteBatch.Draw(tableRenderTargets[1], new Rectangle(Variable.ChalleftMargin + Variable.ChalHighScoreWidth + Variable.ChalXSpaceBetween,
                      Variable.ChalupperMargin + Variable.ChaltitleHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
                             0f, new Vector2(0, 0), SpriteEffects.None, 1f);
 
-                BomberMain.SpriteBatch.Draw(julestads[2], new Rectangle(Variable.ChalleftMargin,
+                BomberMain.SpriteBatch.Draw(tableRenderTargets[2], new Rectangle(Variable.ChalleftMargin,
                     Variable.ChalupperMargin  + 2*Variable.ChaltitleHeight + Variable.ChalhighScoreHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
                             0f, new Vector2(0, 0), SpriteEffects.None, 1f);
 
-                BomberMain.SpriteBatch.Draw(julestads[3], new Rectangle(Variable.ChalleftMargin + Variable.ChalXSpaceBetween + Variable.ChalHighScoreWidth,
+                BomberMain.SpriteBatch.Draw(tableRenderTargets[3], new Rectangle(Variable.ChalleftMargin + Variable.ChalXSpaceBetween + Variable.ChalHighScoreWidth,
                     Variable.ChalupperMargin + 2*Variable.ChaltitleHeight + Variable.ChalhighScoreHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
                             0f, new Vector2(0, 0), SpriteEffects.None, 1f);

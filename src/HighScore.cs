@@ -42,15 +42,15 @@ namespace Bomber
         /// Constructor for this class. Initializes the name- and scoreArrays.
         /// The scorevalue is set to the given value for all 5 scores.
         /// </summary>
-        /// <param name="muggen"></param>
-        public HighScore(long muggen)
+        /// <param name="score"></param>
+        public HighScore(long score)
         {
             name = new string[5];
             scores = new long[5];
             for (int i = 0; i < 5; i++)
             {
                 name[i] = "---";
-                scores[i] = muggen;
+                scores[i] = score;
             }
         }
 

@@ -25,13 +25,13 @@ namespace Bomber
         int pixelsBetweenLetters = 5;
         int currentCharIndex = 0;
 
-        char[] monkey = new char [3]{'A', 'A', 'A'};
+        char[] letters = new char [3]{'A', 'A', 'A'};
 
         TimeSpan wait;
         TimeSpan waitCursorMoveToSide;
 
-        TimeSpan hug = new TimeSpan(0, 0, 0, 0, Variable.verDelay);
-        TimeSpan hug2 = new TimeSpan(0, 0, 0, 0, Variable.horDelay);
+        TimeSpan verticalDelay = new TimeSpan(0, 0, 0, 0, Variable.verDelay);
+        TimeSpan horizontalDelay = new TimeSpan(0, 0, 0, 0, Variable.horDelay);
 
         Texture2D highScoreGUI;
 
@@ -55,8 +55,8 @@ namespace Bomber
         public InputHighscore(BomberMain game, SpriteBatch spriteBatch, Vector2 position, HighScore highscore)
             : base(game)
         {
-            wait = hug;
-            waitCursorMoveToSide = hug2;
+            wait = verticalDelay;
+            waitCursorMoveToSide = horizontalDelay;
 
             cursorPosition = position;
             nameStartPosition = position;
@@ -93,26 +93,26 @@ namespace Bomber
                 input.GamePads[game.currentPlayerIndex].ThumbSticks.Left.Y > Variable.yAccept || 
                 input.ButtonHandler.WasButtonPressed(game.currentPlayerIndex, Buttons.DPadUp))
             {
-                if (monkey[currentCharIndex] <= 'Z')
+                if (letters[currentCharIndex] <= 'Z')
                 {
                     wait -=gameTime.ElapsedGameTime;
                     if (wait < TimeSpan.Zero)
                     {
-                        if (monkey[currentCharIndex] == ' ')
+                        if (letters[currentCharIndex] == ' ')
                         {
                             game.GameSound.PlayCue("menuMove");
-                            monkey[currentCharIndex] = (char)(byte)((byte)'A'); }
-                        else if (monkey[currentCharIndex] == 'Z')
+                            letters[currentCharIndex] = 'A'; }
+                        else if (letters[currentCharIndex] == 'Z')
                         {
                             game.GameSound.PlayCue("menuMove");
-                            monkey[currentCharIndex] = (char)(byte)((byte)' ');
+                            letters[currentCharIndex] = ' ';
                         }
                         else
                         {
                             game.GameSound.PlayCue("menuMove");
-                            monkey[currentCharIndex] = (char)(byte)((byte)monkey[currentCharIndex] + 1);
+                            letters[currentCharIndex] = (char)(letters[currentCharIndex] + 1);
                         }
-                        wait = hug;
+                        wait = verticalDelay;
                     }
                 }
             }
@@ -127,7 +127,7 @@ namespace Bomber
                     {
                         game.GameSound.PlayCue("menuChoose");
                         currentCharIndex++;
-                        waitCursorMoveToSide = hug2;
+                        waitCursorMoveToSide = horizontalDelay;
                     }
                 }
             }
@@ -142,7 +142,7 @@ namespace Bomber
                     {
                         game.GameSound.PlayCue("menuChoose");
                         currentCharIndex--;
-                        waitCursorMoveToSide = hug2;
+                        waitCursorMoveToSide = horizontalDelay;
                     }
                 }
             }
@@ -156,34 +156,34 @@ namespace Bomber
                 wait -= gameTime.ElapsedGameTime;
                 if (wait < TimeSpan.Zero)
                 {
-                    if (monkey[currentCharIndex] == ' ')
+                    if (letters[currentCharIndex] == ' ')
                     {
                         game.GameSound.PlayCue("menuMove");
-                        monkey[currentCharIndex] = (char)(byte)((byte)'Z');
+                        letters[currentCharIndex] = 'Z';
                     }
-                    else if (monkey[currentCharIndex] == 'A')
+                    else if (letters[currentCharIndex] == 'A')
                     {
                         game.GameSound.PlayCue("menuMove");
-                        monkey[currentCharIndex] = (char)(byte)((byte)' ');
+                        letters[currentCharIndex] = ' ';
                     }
                     else
                     {
                         game.GameSound.PlayCue("menuMove");
-                        monkey[currentCharIndex] = (char)(byte)((byte)monkey[currentCharIndex] - 1);
+                        letters[currentCharIndex] = (char)(letters[currentCharIndex] - 1);
                     }
-                    wait = hug;
+                    wait = verticalDelay;
                 }
             }
             if (input.ButtonHandler.WasButtonPressed(game.currentPlayerIndex, Buttons.A) || input.KeyboardState.HasReleasedKeyOnce(Keys.Enter))
             {
-                string playerName = new string(monkey);
+                string playerName = new string(letters);
                 highscore.FillInNameHighscore(playerName);
                 this.Enabled = this.Visible = false;
                 Challenge.State = Challenge.States.ShowHighscore;
 
             }
 
-            if (monkey != null)
+            if (letters != null)
             {
                 base.Update(gameTime);
             }
@@ -191,7 +191,7 @@ namespace Bomber
 
         public override void Draw(GameTime gameTime)
         {
-            spriteBatch.Draw(game.GUIBar, new Rectangle(0, 510, BomberMain.ScreenWidth, 50), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.90f);
+            spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.90f);
             spriteBatch.Draw(highScoreGUI, new Vector2(game.ScreenCenter.X - highScoreGUI.Width / 2, Variable.GUIBarPosY + (Variable.GUIBarHeight - highScoreGUI.Height) / 2), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1.0f);
             
             /* Draw the cursor. */
@@ -201,17 +201,15 @@ namespace Bomber
             int drawPosX = 310;
 
             /* Draw the chars. */
-            foreach (char item in monkey)
+            foreach (char item in letters)
             {
-                string test = "";
-                test += item;
-                Vector2 tempVec = game.ExcaliburFont.MeasureString(test);
+                string letter = item.ToString();
+                Vector2 letterSize = game.ExcaliburFont.MeasureString(letter);
                 Vector2 textPosition = new Vector2();
 
-                game.ExcaliburFont.MeasureString(test);
-                textPosition.X = drawPosX + (cursorWidth - tempVec.X) / 2.0f;
-                textPosition.Y = cursorPosition.Y + (cursorHeight - tempVec.Y) / 2.0f;
-                spriteBatch.DrawString(game.ExcaliburFont, test, textPosition, HighScore.scoresColor, 0.0f, new Vector2(0, 0), 1.0f, SpriteEffects.None, 0.95f);
+                textPosition.X = drawPosX + (cursorWidth - letterSize.X) / 2.0f;
+                textPosition.Y = cursorPosition.Y + (cursorHeight - letterSize.Y) / 2.0f;
+                spriteBatch.DrawString(game.ExcaliburFont, letter, textPosition, HighScore.scoresColor, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.95f);
                 drawPosX += cursorWidth + pixelsBetweenLetters;
             }
 

@@ -18,13 +18,13 @@ namespace Bomber
 
         bool onlyOnce1, onlyOnce2, onlyOnce3, onlyOnce4, onlyOnce5,
             onlyOnce6, onlyOnce7, onlyOnce8, onlyOnce9, onlyOnce10, onlyOnce11,
-            onlyOnceStart = true, skoddet;
+            onlyOnceStart = true, outOfAmmo;
         bool[] next = new bool[10];
         Balloon test1, test2, test3, test4;
 
         bool exitedPauseScreen = false;
         protected InputHandler input;
-        bool skod;
+        bool balloonsSpawned;
         #endregion
 
         public Level1(BomberMain game)
@@ -69,15 +69,15 @@ namespace Bomber
 
         void game_CannonBallFlewOutOfScreen(object sender, EventArgs e)
         {
-            if (skod && game.numberOfShots == 0 && BomberMain.ExistingBalloons.Count > 0)
+            if (balloonsSpawned && game.numberOfShots == 0 && BomberMain.ExistingBalloons.Count > 0)
             {
-                skoddet = true;
+                outOfAmmo = true;
             }
         }
 
         public override void Update(GameTime gameTime)
         {
-            if (skoddet)
+            if (outOfAmmo)
                 if (WaitSeconds(3, gameTime))
                     game.MissionFailed();
 
@@ -85,7 +85,7 @@ namespace Bomber
 
             currentTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            if (currentTime > timeEvent[0] && !skod)
+            if (currentTime > timeEvent[0] && !balloonsSpawned)
             {
                 //Inittialiserer de tre ballons tutorial - testfasen
                 test1 = new DollarBalloon(game, new Vector2(BomberMain.ScreenWidth * 0.15f, BomberMain.ScreenHeight * 0.1f), Vector2.Zero, 0, "ToonBalloon", 1, 1);
@@ -94,10 +94,10 @@ namespace Bomber
 
                 //initialiseringen hjælper med betingelser, da den udelader tømmelse af ballon liste, som kan forårsage fejl
 
-                skod = true;
+                balloonsSpawned = true;
             }
 
-            if (skod)
+            if (balloonsSpawned)
             {
                 if (!input.KeyboardState.IsKeyDown(Keys.Left) && !input.KeyboardState.IsKeyDown(Keys.Right) && input.GamePads[game.currentPlayerIndex].ThumbSticks.Left.X == 0) { }
                 else
@@ -145,7 +145,7 @@ namespace Bomber
                     }
                 }
 
-                if (BomberMain.ExistingCrates.Count == 0 && (skod && !onlyOnce10))
+                if (BomberMain.ExistingCrates.Count == 0 && (balloonsSpawned && !onlyOnce10))
                 {
                     if (game.Points >= 200)
                     {

@@ -26,7 +26,7 @@ namespace Bomber
         private bool onlyOnce10 = false;
         private bool onlyOnce1 = false;
         private static bool lostLevel = false;
-        private TimeSpan kola = new TimeSpan(0, 0, 3);
+        private TimeSpan levelEndDelay = new TimeSpan(0, 0, 3);
         private TimeSpan showHelp = new TimeSpan(0, 0, 5);
         private bool onlyOnce2 = true;
 
@@ -104,8 +104,8 @@ namespace Bomber
                 /// Når alle huse er ødelagt, sluttes levelet efter tre sekunder
                 if (game.ExistingHouse.Count == 0)
                 {
-                    kola = kola - gameTime.ElapsedGameTime;
-                    if (kola < TimeSpan.Zero)
+                    levelEndDelay = levelEndDelay - gameTime.ElapsedGameTime;
+                    if (levelEndDelay < TimeSpan.Zero)
                     {
                         game.NextLevel();
                         return;

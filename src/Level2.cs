@@ -16,7 +16,7 @@ namespace Bomber
 
         float[] timeEvent;
         //the boolean controlling if the event to occour is done only once
-        bool onlyOnce1, skod;
+        bool onlyOnce1, balloonsSpawned;
         public Level2(BomberMain game): base(game)
         {
 
@@ -42,19 +42,19 @@ namespace Bomber
         {
             base.Update(gameTime);
 
-            // skod keeps the spawn to a single frame, and it also holds back both outcome checks
+            // balloonsSpawned keeps the spawn to a single frame, and it also holds back both outcome checks
             // until the balloons exist.
-            if (levelTime > timeEvent[0] && !skod)
+            if (levelTime > timeEvent[0] && !balloonsSpawned)
             {
                 //                                 position                          velocity
                 levelBalloons.Add(new DollarBalloon(game, new Vector2(-50, .1F * screenHeight), new Vector2(30, 10), 0, "ToonBalloon", 1.0F, 1F));
                 levelBalloons.Add(new DollarBalloon(game, new Vector2(1300, .5F * screenHeight), new Vector2(-50, -10), 0, "ToonBalloon", 1.0F, 1F));
                 levelBalloons.Add(new DollarBalloon(game, new Vector2(-1500, .2F * screenHeight), new Vector2(90, 0), 0, "ToonBalloon", 1.0F, 1F));
-                skod = true;
+                balloonsSpawned = true;
             }
             // levelBalloons[2] is the third balloon added. It starts furthest left, at x -1500,
             // and its exit decides the level.
-            if (skod && levelBalloons[2].Position.X > BomberMain.ScreenWidth)
+            if (balloonsSpawned && levelBalloons[2].Position.X > BomberMain.ScreenWidth)
             {
                 if (game.Points >= 200)
                 {
@@ -65,21 +65,21 @@ namespace Bomber
                 }
                 else
                 {
-                    TimeWaiterClass.Instance(game, new TimeSpan(0, 0, 2), new TimeWaiterClass.twoParameters(game.MissionFailed), "Not enough cash");
+                    TimeWaiterClass.Instance(game, new TimeSpan(0, 0, 2), new TimeWaiterClass.stringParameter(game.MissionFailed), "Not enough cash");
                 }
             }
 
             // Clearing every crate ends the level early. missionFailed stops this branch once the
             // level has already failed.
-            if (BomberMain.ExistingCrates.Count == 0 && skod && !missionFailed)
+            if (BomberMain.ExistingCrates.Count == 0 && balloonsSpawned && !missionFailed)
             {
                 if (game.Points >= 200)
                 {
-                    TimeWaiterClass.Instance(game, new TimeSpan(0, 0, 2), new TimeWaiterClass.oneParameter(game.NextLevel));
+                    TimeWaiterClass.Instance(game, new TimeSpan(0, 0, 2), new TimeWaiterClass.noParameters(game.NextLevel));
                 }
                 else
                 {
-                    TimeWaiterClass.Instance(game, new TimeSpan(0, 0, 2), new TimeWaiterClass.twoParameters(game.MissionFailed), "Not enough cash");
+                    TimeWaiterClass.Instance(game, new TimeSpan(0, 0, 2), new TimeWaiterClass.stringParameter(game.MissionFailed), "Not enough cash");
                 }
 
             }

@@ -123,7 +123,7 @@ namespace Bomber
 				// Only a total of exactly 500 points schedules the next level, two seconds later.
 				if (game.Points == 500)
 				{
-					TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(2), new TimeWaiterClass.oneParameter(game.NextLevel));
+					TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(2), new TimeWaiterClass.noParameters(game.NextLevel));
 				}
 
 				// The end checks run only when no shots are left and no cannonball is still
@@ -138,39 +138,39 @@ namespace Bomber
 						{
 							if (balloon.State == Balloon.BalloonStates.deflating)
 							{
-								TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(2), new TimeWaiterClass.oneParameter(game.NextLevel));
+								TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(2), new TimeWaiterClass.noParameters(game.NextLevel));
 								return;
 							}
 						}
 
 						if (BomberMain.ExistingCrates.Count == 0)
 						{
-							TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(2), new TimeWaiterClass.oneParameter(game.NextLevel));
+							TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(2), new TimeWaiterClass.noParameters(game.NextLevel));
 						}
 					}
 
 					if ((game.CratesOnGround.Count == 0) && Crate.IsAllCratesInAir() && Balloon.IsAllBalloonsInAir() && (game.Points < 400))
 					{
-						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.twoParameters(game.MissionFailed), "Not enough cash");
+						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.stringParameter(game.MissionFailed), "Not enough cash");
 					}
 
 					// All six balloons still present means none was shot down before the ammo ran
 					// out.
 					if (BomberMain.ExistingBalloons.Count == 6)
 					{
-						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.twoParameters(game.MissionFailed), "Out of ammo");
+						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.stringParameter(game.MissionFailed), "Out of ammo");
 					}
 
 					// An emptied ammo balloon, or a hit on its crate, means no more ammo can be
 					// won, so both lead to an out-of-ammo failure.
 					if (eventHappened[0] && levelBalloons[0].State == Balloon.BalloonStates.deflating)
 					{
-						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.twoParameters(game.MissionFailed), "Out of ammo");
+						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.stringParameter(game.MissionFailed), "Out of ammo");
 					}
 
 					if (eventHappened[0] && levelBalloons[0].BalloonCrate.IsHit)
 					{
-						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.twoParameters(game.MissionFailed), "Out of ammo");
+						TimeWaiterClass.Instance(game, TimeSpan.FromSeconds(3), new TimeWaiterClass.stringParameter(game.MissionFailed), "Out of ammo");
 					}
                 }
 

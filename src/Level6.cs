@@ -16,7 +16,7 @@ namespace Bomber
 
 
         SpriteFont counterFont;
-        TimeSpan ko;
+        TimeSpan timeLeft;
         Texture2D promoteTexture;
 
         bool onlyOncePromote;
@@ -31,7 +31,7 @@ namespace Bomber
         {
             counterFont = game.ExcaliburFont;
 
-            ko = new TimeSpan(0, 1, 0);
+            timeLeft = new TimeSpan(0, 1, 0);
             eventTimes.Add(1, 1f);
 
             eventTimes.Add(2, 13f);

@@ -1,6 +1,6 @@
 /*
  * Runs a one-minute nuke-defence mission. Update adds nuke and dollar balloons at set level times
- * and counts `ko` down while the game is not paused. Draw shows the countdown and, once it runs
+ * and counts `timeLeft` down while the game is not paused. Draw shows the countdown and, once it runs
  * out, promotes the player or fails the mission depending on points. Handlers subscribed in
  * Initialize fail the mission at once if a nuke detonates or a nuke balloon leaves the screen.
  */
@@ -16,7 +16,7 @@ namespace Bomber
         SpriteFont counterFont;
         Color timerColor = Color.Crimson;
         float timeToSurvive = 120f;
-        TimeSpan ko;
+        TimeSpan timeLeft;
         Texture2D timer;
         Texture2D captainTexture;
         Vector2 timeCounterPlace = new Vector2(618, 42);
@@ -31,7 +31,7 @@ namespace Bomber
         {
             counterFont = game.ExcaliburFont;
             // The mission countdown of one minute. Update decreases it and Draw reads it.
-            ko = new TimeSpan(0, 1, 0);
+            timeLeft = new TimeSpan(0, 1, 0);
             // Keys 1 to 4 map each spawn event to the `levelTime` threshold it must pass. Update
             // looks them up through `currentEvent`.
             eventTimes.Add(1, 1f);
@@ -125,7 +125,7 @@ namespace Bomber
             }
             // This sits outside the Running check but after the Briefing return. Time spent paused
             // is not counted, but time in any other non-briefing state is.
-            if (BomberMain.State != Bomber.States.Paused) ko -= gameTime.ElapsedGameTime;
+            if (BomberMain.State != Bomber.States.Paused) timeLeft -= gameTime.ElapsedGameTime;
             base.Update(gameTime);
         }
 
@@ -135,9 +135,9 @@ namespace Bomber
             {
                 if (State == States.Running)
                 {
-                    // The end check runs in Draw on every drawn frame once `ko` is below zero.
+                    // The end check runs in Draw on every drawn frame once `timeLeft` is below zero.
                     // Promotion needs at least 3000 points; anything less fails the mission.
-                    if (ko < TimeSpan.Zero)
+                    if (timeLeft < TimeSpan.Zero)
                     {
                         if (game.Points >= 3000)
                         {                          
@@ -148,12 +148,12 @@ namespace Bomber
                     string time;
                     // Pads single-digit seconds, so 67 seconds left shows as "1:07" rather than
                     // "1:7".
-                    if (ko.Seconds < 10) time = ko.Minutes + ":0" + ko.Seconds;
-                    else time = ko.Minutes + ":" + ko.Seconds;
+                    if (timeLeft.Seconds < 10) time = timeLeft.Minutes + ":0" + timeLeft.Seconds;
+                    else time = timeLeft.Minutes + ":" + timeLeft.Seconds;
                                         
                     // Drawn at twice the font size and layer depth 1, with the timer icon placed
                     // just to the right.
-                    spriteBatch.DrawString(game.BriefFont, time, timeCounterPlace, timerColor, 0f, Vector2.Zero, 2f, default(SpriteEffects), 1f);
+                    spriteBatch.DrawString(game.BriefFont, time, timeCounterPlace, timerColor, 0f, Vector2.Zero, 2f, SpriteEffects.None, 1f);
                     spriteBatch.Draw(timer, new Vector2(693, 50), null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
                 }
                 base.Draw(gameTime);

@@ -46,10 +46,9 @@ namespace Bomber
                         stream.Close();
                     }
                 }
-                catch (Exception error)
+                catch (Exception)
                 {
 
-                    string oda = error.Message;
                     Level.Rank = Level.Ranks.Rookie;
                     game.IsLocalProfile = true;
                     game.StartGame();

@@ -10,7 +10,7 @@ namespace Bomber
 {
     public class MainMenu : Microsoft.Xna.Framework.DrawableGameComponent
     {
-        SpriteFont fisseFont;
+        SpriteFont font;
         SpriteBatch spriteBatch;
         InputHandler input;
 
@@ -31,7 +31,7 @@ namespace Bomber
 
         protected override void LoadContent()
         {
-            fisseFont = base.Game.Content.Load<SpriteFont>("Fonts/Excalibur medium 24");
+            font = base.Game.Content.Load<SpriteFont>("Fonts/Excalibur medium 24");
         }
 
         public override void Update(GameTime gameTime)
@@ -47,8 +47,8 @@ namespace Bomber
         public override void Draw(GameTime gameTime)
         {
             // spriteBatch must already be between Begin and End, because Draw calls neither.
-            spriteBatch.DrawString(fisseFont, "MainMenu", new Vector2(300, 300), Color.Wheat);
-            spriteBatch.DrawString(fisseFont, "Press enter to continue", new Vector2(300, 400), Color.WhiteSmoke);
+            spriteBatch.DrawString(font, "MainMenu", new Vector2(300, 300), Color.Wheat);
+            spriteBatch.DrawString(font, "Press enter to continue", new Vector2(300, 400), Color.WhiteSmoke);
         }
 
     }

@@ -30,12 +30,12 @@ namespace Bomber
         #region States, Fields, and Properties
 
         /// <summary>
-        /// The input cooldown. muggen counts down from this value, and HandleInput acts only once
-        /// muggen drops below zero, so a held key or a tilted stick moves the selection at most
+        /// The input cooldown. inputCooldown counts down from this value, and HandleInput acts only once
+        /// inputCooldown drops below zero, so a held key or a tilted stick moves the selection at most
         /// once every 200 ms.
         /// </summary>
         private TimeSpan wait = new TimeSpan(0, 0, 0, 0, 200);
-        private TimeSpan muggen;
+        private TimeSpan inputCooldown;
 
         /// <summary>
         /// Entries of the menu
@@ -97,7 +97,7 @@ namespace Bomber
             TransitionOffTime = TimeSpan.FromSeconds(0.5);
             // Starting with a full cooldown means that any input held while the screen opens is
             // ignored for its first 200 ms.
-            muggen = wait;
+            inputCooldown = wait;
         }
 
         #endregion
@@ -118,7 +118,7 @@ namespace Bomber
 
             // Up and down test held state (IsKeyDown and stick tilt), so repeats are paced only by
             // the cooldown. Both can fire in the same pass if both directions are held.
-            if (muggen < TimeSpan.Zero)
+            if (inputCooldown < TimeSpan.Zero)
             {
                 // Move to the previous menu entry?
                 if (input.KeyboardState.IsKeyDown(Keys.Up) ||
@@ -132,7 +132,7 @@ namespace Bomber
                     if (selectedEntry < 0)
                         selectedEntry = menuEntries.Count - 1;
 
-                    muggen = wait;
+                    inputCooldown = wait;
                 }
 
                 // Move to the next menu entry?
@@ -147,7 +147,7 @@ namespace Bomber
                     if (selectedEntry >= menuEntries.Count)
                         selectedEntry = 0;
 
-                    muggen = wait;
+                    inputCooldown = wait;
                 }
 
 
@@ -159,7 +159,7 @@ namespace Bomber
                     // Accepting also restarts the cooldown, which blocks further input on this
                     // screen for 200 ms.
                     OnSelectEntry(selectedEntry);
-                    muggen = wait;
+                    inputCooldown = wait;
                 }
 
             }
@@ -200,7 +200,7 @@ namespace Bomber
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
 
             //Decrease Cooldown timer for input
-            muggen -= gameTime.ElapsedGameTime;
+            inputCooldown -= gameTime.ElapsedGameTime;
 
             for (int i = 0; i < menuEntries.Count; i++)
             {

@@ -79,12 +79,12 @@ namespace Bomber
                 {
                     System.Threading.Thread.Sleep(500);
 
-                    List<string> beSkeder = new List<string>();
+                    List<string> buttons = new List<string>();
                     string text = "No storage Device has been selected. What do you want to do?";
-                    beSkeder.Add("Select new Storage Device");
-                    beSkeder.Add("Continue without saving");
+                    buttons.Add("Select new Storage Device");
+                    buttons.Add("Continue without saving");
 
-                    Guide.BeginShowMessageBox("No storage device choosen", text, beSkeder, (int)0, MessageBoxIcon.None, new AsyncCallback(NoDeviceChoosenCallBack), null);
+                    Guide.BeginShowMessageBox("No storage device choosen", text, buttons, 0, MessageBoxIcon.None, new AsyncCallback(NoDeviceChoosenCallBack), null);
                 }
                 else
                 {
@@ -102,14 +102,14 @@ namespace Bomber
 
         public void NoDeviceChoosenCallBack(IAsyncResult result)
         {
-            int? beSked = Guide.EndShowMessageBox(result);
+            int? choice = Guide.EndShowMessageBox(result);
             System.Threading.Thread.Sleep(500);
 
-            if (beSked == 0)
+            if (choice == 0)
             {
                 StorageDevice.BeginShowSelector(GetDeviceCallBack, null);
             }
-            else if (beSked == 1)
+            else if (choice == 1)
             {
                 game.IsLocalProfile = true;
                 if (eventNoSavingChosen != null)
@@ -121,10 +121,10 @@ namespace Bomber
             {
                 if (Guide.IsVisible == false)
                 {
-                    List<string> beSked2 = new List<string>();
-                    string text2 = "Come on you monkey?";
-                    beSked2.Add("Yes I am a monkey");
-                    Guide.BeginShowMessageBox("No storage device choosen", text2, beSked2, (int)0, MessageBoxIcon.None, new AsyncCallback(MonkeyCallBack), null);
+                    List<string> buttons = new List<string>();
+                    string text = "Come on you monkey?";
+                    buttons.Add("Yes I am a monkey");
+                    Guide.BeginShowMessageBox("No storage device choosen", text, buttons, 0, MessageBoxIcon.None, new AsyncCallback(MonkeyCallBack), null);
                 }
             }
         }

@@ -16,7 +16,7 @@ namespace Bomber
         /// <summary>
         /// A single Random is shared by every draw this generator makes.
         /// </summary>
-        Random skole = new Random();
+        Random random = new Random();
         BomberMain game;
 
         public RandomBalloonGenerator(BomberMain game, float timeToStrengthen, int numberOfBalloonsToGenerate, int minVelocityX, int maxVelocityX,
@@ -39,16 +39,16 @@ namespace Bomber
             {
                 // Next(0, 2) returns 0 or 1, a fair choice between entering from the left and from
                 // the right.
-                int n = skole.Next(0, 2);
+                int n = random.Next(0, 2);
                 if (n == 1)
                 {
                     // Random.Next excludes its upper bound, so a distance range of 100 to 300
                     // yields 100 to 299. Left-side balloons start at minus that distance and move
                     // right. Right-side balloons start at ScreenWidth plus the distance, and their
                     // negated velocity makes them move left.
-                    new TNTBalloon(game, new Vector2(-skole.Next(minLengthXFromScreen, maxLengthXFromScreen), skole.Next(minPositionY, maxPositionY)), new Vector2(skole.Next(minVelocityX, maxVelocityX), 0f), 0f, "ToonBalloon", 1f, 1f);
+                    new TNTBalloon(game, new Vector2(-random.Next(minLengthXFromScreen, maxLengthXFromScreen), random.Next(minPositionY, maxPositionY)), new Vector2(random.Next(minVelocityX, maxVelocityX), 0f), 0f, "ToonBalloon", 1f, 1f);
                 }
-                else new TNTBalloon(game, new Vector2(BomberMain.ScreenWidth + skole.Next(minLengthXFromScreen, maxLengthXFromScreen), skole.Next(minPositionY, maxPositionY)), -new Vector2(skole.Next(minVelocityX, maxVelocityX), 0f), 0f, "ToonBalloon", 1f, 1f);
+                else new TNTBalloon(game, new Vector2(BomberMain.ScreenWidth + random.Next(minLengthXFromScreen, maxLengthXFromScreen), random.Next(minPositionY, maxPositionY)), -new Vector2(random.Next(minVelocityX, maxVelocityX), 0f), 0f, "ToonBalloon", 1f, 1f);
             }
         }
 

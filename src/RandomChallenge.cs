@@ -11,7 +11,7 @@ namespace Bomber
         
         #region Fields
         public static string randomHighScore = "RandomHighscore.sav";
-        Random skod = new Random();
+        Random random = new Random();
         float nextTime;
         int secondBetweenRandomStregthen = 10;
         float amountToDecreaseTimeBound = -.07f, lowerTimeBound1 = 2.5f, upperTimeBound1 = 3.5f;
@@ -20,7 +20,7 @@ namespace Bomber
         int amountToIncreaseVelocity = 5, maxVelocityX1 = 75, minVelocityX1 = 25, maxYStartPosition1 = 400, minYStartPosition1 = 50;
         Texture2D infinitySymbol;
         TimeSpan randomClock;
-        TimeSpan abekat;
+        TimeSpan strengthenInterval;
         bool onlyOnceNextTime;
         #endregion
 
@@ -38,7 +38,7 @@ namespace Bomber
               " balloon, you're out!";
 
 
-            abekat = new TimeSpan(0, 0, secondBetweenRandomStregthen);
+            strengthenInterval = new TimeSpan(0, 0, secondBetweenRandomStregthen);
             game.Points = 0;
             game.NumberOfShots = 100000;
         }
@@ -156,7 +156,7 @@ namespace Bomber
         {
             if (!onlyOnceNextTime)
             {
-                nextTime = ((upperTimeBound1 - lowerTimeBound1) / 100 * skod.Next(0, 101) + lowerTimeBound1);
+                nextTime = ((upperTimeBound1 - lowerTimeBound1) / 100 * random.Next(0, 101) + lowerTimeBound1);
                 onlyOnceNextTime = true;
             }
 
@@ -167,15 +167,15 @@ namespace Bomber
 
             if (generatorTime > nextTime)
             {
-                bool noRedBalloons = skod.Next(0, 101) > percentChanceRedBalloons1;
-                int leftOrRight = skod.Next(0, 2);
+                bool noRedBalloons = random.Next(0, 101) > percentChanceRedBalloons1;
+                int leftOrRight = random.Next(0, 2);
 
                 if (noRedBalloons)
                 {
                     switch (leftOrRight)
                     {
-                        case 0: new DollarBalloon(game, new Vector2(-300, skod.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(skod.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
-                        case 1: new DollarBalloon(game, new Vector2(BomberMain.ScreenWidth + 300, skod.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(-skod.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
+                        case 0: new DollarBalloon(game, new Vector2(-300, random.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(random.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
+                        case 1: new DollarBalloon(game, new Vector2(BomberMain.ScreenWidth + 300, random.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(-random.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
                     }
                 }
 
@@ -183,8 +183,8 @@ namespace Bomber
                 {
                     switch (leftOrRight)
                     {
-                        case 0: new RedCrossBalloon(game, new Vector2(-300, skod.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(skod.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
-                        case 1: new RedCrossBalloon(game, new Vector2(BomberMain.ScreenWidth + 300, skod.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(-skod.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
+                        case 0: new RedCrossBalloon(game, new Vector2(-300, random.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(random.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
+                        case 1: new RedCrossBalloon(game, new Vector2(BomberMain.ScreenWidth + 300, random.Next(minYStartPosition1, maxYStartPosition1)), new Vector2(-random.Next(minVelocityX1, maxVelocityX1), 0), 0, "ToonBalloon", 1, 0); break;
                     }
                 }
 
@@ -197,7 +197,7 @@ namespace Bomber
 
 
             // Getting randomened stregthen:
-            if (randomClock > abekat)
+            if (randomClock > strengthenInterval)
             {
                 lowerTimeBound1 += amountToDecreaseTimeBound;
                 upperTimeBound1 += amountToDecreaseTimeBound;

@@ -13,7 +13,7 @@ namespace Bomber
         private float balloonLifeTime = 8f;
         bool gameOver;
 
-        System.Random bolle = new System.Random();
+        System.Random random = new System.Random();
 
         bool onlyOnce1, onlyOnce2;
         int numberOfBalloonsShot = 0;
@@ -92,7 +92,7 @@ namespace Bomber
             {
                 if (!onlyOnce1)
                 {
-                    new AmmoBalloon(game, new Vector2(bolle.Next(150, BomberMain.ScreenWidth - 150), bolle.Next(100, 350)), Vector2.Zero, true, balloonLifeTime);
+                    new AmmoBalloon(game, new Vector2(random.Next(150, BomberMain.ScreenWidth - 150), random.Next(100, 350)), Vector2.Zero, true, balloonLifeTime);
                     onlyOnce1 = true;
                 }
 
@@ -109,11 +109,11 @@ namespace Bomber
 
                     if(game.Tanken.Position.X < BomberMain.ScreenWidth/2)
                     {
-                        new AmmoBalloon(game, new Vector2(bolle.Next(BomberMain.ScreenWidth / 2 + 150, BomberMain.ScreenWidth - 150), bolle.Next(100, 350)), Vector2.Zero, true, balloonLifeTime);
+                        new AmmoBalloon(game, new Vector2(random.Next(BomberMain.ScreenWidth / 2 + 150, BomberMain.ScreenWidth - 150), random.Next(100, 350)), Vector2.Zero, true, balloonLifeTime);
                     }
                     else
                     {
-                        new AmmoBalloon(game, new Vector2(bolle.Next(150, BomberMain.ScreenWidth / 2 - 150), bolle.Next(100, 350)), Vector2.Zero, true, balloonLifeTime);
+                        new AmmoBalloon(game, new Vector2(random.Next(150, BomberMain.ScreenWidth / 2 - 150), random.Next(100, 350)), Vector2.Zero, true, balloonLifeTime);
                     }
 
 

@@ -17,7 +17,7 @@ namespace Bomber
         
         private RandomBalloonGenerator balleLaver;
         private Texture2D crossHairTexture;
-        readonly TimeSpan kola = new TimeSpan(0, 0, 4);
+        readonly TimeSpan levelEndDelay = new TimeSpan(0, 0, 4);
         Vector2 numberOfHousesDestroyedPlace = new Vector2(20, BomberMain.ScreenHeight * 0.91f);
 
         public TNTChallenge(BomberMain game)

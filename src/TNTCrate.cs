@@ -126,12 +126,12 @@ namespace Bomber
 
                             game.GameSound.PlayCue("tankDeath");
 
-                            Vector2 hej = game.Tanken.Position - position;
+                            Vector2 tankOffset = game.Tanken.Position - position;
                             game.tankControlActivated = false;
                             game.Tanken.Image = game.Tanken.TankBottom;
 
                             //hvis den er til højre, så sættes direction +
-                            if (hej.X > 0)
+                            if (tankOffset.X > 0)
                             {
                                 game.tankrør.velocity = new Vector2(1000, -200);
                                 game.Tanken.velocity.X = 1000;

@@ -69,8 +69,8 @@ namespace Bomber
         /// <summary>
         /// Delays before the game ends after a self destruct.
         /// </summary>
-        TimeSpan skod = new TimeSpan(0, 0, 3);
-        TimeSpan skod2 = new TimeSpan(0, 0, 3);
+        TimeSpan challengeGameOverDelay = new TimeSpan(0, 0, 3);
+        TimeSpan missionFailedDelay = new TimeSpan(0, 0, 3);
         /// <summary>
         /// The tank's normal image, restored on reset.
         /// </summary>
@@ -202,16 +202,16 @@ namespace Bomber
                 {
                     if (game.CurrentChallenge == null)
                     {
-                        skod2 -= gameTime.ElapsedGameTime;
-                        if (skod2 < TimeSpan.Zero)
+                        missionFailedDelay -= gameTime.ElapsedGameTime;
+                        if (missionFailedDelay < TimeSpan.Zero)
                         {
                             game.MissionFailed();
                         }
                     }
                     else
                     {
-                        skod -= gameTime.ElapsedGameTime;
-                        if (skod < TimeSpan.Zero)
+                        challengeGameOverDelay -= gameTime.ElapsedGameTime;
+                        if (challengeGameOverDelay < TimeSpan.Zero)
                         {
                             if (onlyOnce3 != true)
                             {
@@ -361,7 +361,7 @@ namespace Bomber
         {
             onlyOnceSelfDestruct = false;
             onlyOnce3 = false;
-            skod = skod2 = new TimeSpan(0, 0, 3);
+            challengeGameOverDelay = missionFailedDelay = new TimeSpan(0, 0, 3);
 
             this.State = TankStates.stopped;
             this.Position = tankStartPosition;

@@ -134,10 +134,10 @@ namespace Bomber
 
             FileStream stream = File.Open(filePath, FileMode.Open, FileAccess.Read);
             XmlSerializer serializer = new XmlSerializer(typeof(TimeHighScore));
-            TimeHighScore ts = (TimeHighScore)serializer.Deserialize(stream);
+            TimeHighScore timeHighScore = (TimeHighScore)serializer.Deserialize(stream);
             stream.Close();
             container.Dispose();
-            return ts;
+            return timeHighScore;
         }
 
         public override void SaveHighscore()

@@ -27,11 +27,11 @@ namespace Bomber
         /// <summary>
         /// Description of the functions below
         /// </summary>
-        public delegate void oneParameter();
-        public delegate void twoParameters(String koger);
-        oneParameter monkeyOne;
-        twoParameters monkeyTwo;
-        String monkeyTwoString;
+        public delegate void noParameters();
+        public delegate void stringParameter(String parameter);
+        noParameters action;
+        stringParameter actionWithParameter;
+        String actionParameter;
 
         public enum States { NextLevel, MissionFailed };
         States State;
@@ -52,22 +52,22 @@ namespace Bomber
             game.Components.Add(this);
             this.game = game;
         }
-        private TimeWaiterClass(BomberMain game, TimeSpan waitingTime, oneParameter abekat)
+        private TimeWaiterClass(BomberMain game, TimeSpan waitingTime, noParameters function)
             : base(game)
         {
             this.waitingTime = waitingTime;
             game.Components.Add(this);
             this.game = game;
-            this.monkeyOne = abekat;
+            this.action = function;
         }
-        private TimeWaiterClass(BomberMain game, TimeSpan waitingTime, twoParameters abekat, String parameter)
+        private TimeWaiterClass(BomberMain game, TimeSpan waitingTime, stringParameter function, String parameter)
             : base(game)
         {
             this.waitingTime = waitingTime;
             game.Components.Add(this);
             this.game = game;
-            this.monkeyTwo = abekat;
-            this.monkeyTwoString = parameter;
+            this.actionWithParameter = function;
+            this.actionParameter = parameter;
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Bomber
         /// <summary> 
         /// An overloaded creation function of the object
         /// </summary>
-        public static TimeWaiterClass Instance(BomberMain game, TimeSpan waitingTime, oneParameter function)
+        public static TimeWaiterClass Instance(BomberMain game, TimeSpan waitingTime, noParameters function)
         {
             if (uniqueTimer == null)
             {
@@ -111,7 +111,7 @@ namespace Bomber
         /// <summary> 
         /// An overloaded creation function of the object
         /// </summary>
-        public static TimeWaiterClass Instance(BomberMain game, TimeSpan waitingTime, twoParameters function, String parameter)
+        public static TimeWaiterClass Instance(BomberMain game, TimeSpan waitingTime, stringParameter function, String parameter)
         {
             if (uniqueTimer == null)
             {
@@ -137,14 +137,14 @@ namespace Bomber
                 // The no-argument delegate takes priority, and it is skipped without retry when
                 // BomberMain.State is MissionFailed. The string delegate runs regardless. The
                 // State switch is used only when neither delegate was given.
-                if (monkeyOne != null)
+                if (action != null)
                 {
                     if (BomberMain.State != Bomber.States.MissionFailed)
-                    { monkeyOne.Invoke(); }
+                    { action.Invoke(); }
                 }
-                else if (monkeyTwo != null)
+                else if (actionWithParameter != null)
                 {
-                    monkeyTwo.Invoke(monkeyTwoString);
+                    actionWithParameter.Invoke(actionParameter);
                 }
 
                 else
@@ -172,10 +172,10 @@ namespace Bomber
                 // action fires once, and a later Instance call starts a new countdown.
                 game.Components.Remove(this);
                 TimeWaiterClass.uniqueTimer = null;
-                if(monkeyOne != null)
-                {monkeyOne = null;}
-                if (monkeyTwo != null)
-                { monkeyTwo = null;}
+                if(action != null)
+                {action = null;}
+                if (actionWithParameter != null)
+                { actionWithParameter = null;}
                 this.Dispose();
 
             }

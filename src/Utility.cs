@@ -5,19 +5,19 @@ namespace Bomber
 {
     class Utility
     {
-        static Random koger = new Random();
+        static Random random = new Random();
 
         public static Vector2 returnRandomVelocity()
         {
-            float radianer = MathHelper.ToRadians((float)koger.Next(180, 361));
-            return (float)koger.Next(Variable.tankPiecesMinVelocity, Variable.tankPiecesMaxVelocity) * new Vector2((float)Math.Cos(radianer), (float)Math.Sin(radianer));
+            float radianer = MathHelper.ToRadians(random.Next(180, 361));
+            return random.Next(Variable.tankPiecesMinVelocity, Variable.tankPiecesMaxVelocity) * new Vector2((float)Math.Cos(radianer), (float)Math.Sin(radianer));
         }
 
         public static float RandomFloat(float min, float max)
         {
             int precision = 1000;
-            float tempForSediment = (max - min) / (precision);
-            return min + tempForSediment * koger.Next(0, precision);
+            float step = (max - min) / precision;
+            return min + step * random.Next(0, precision);
         }
 
         public static TimeSpan HalveTimeSpan(TimeSpan timeSpan)
