@@ -907,15 +907,15 @@ namespace Bomber
         {
 
             spriteBatch.Draw(this.GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
-            spriteBatch.Draw(GUIDollars_green, new Vector2(30 + 50, 515), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
-            spriteBatch.DrawString(excaliburFont, Points.ToString(), new Vector2(30 + 50 + GUIDollars_green.Width + 5, 515), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
+            spriteBatch.Draw(GUIDollars_green, new Vector2(30 + 50, Variable.GUIBarElementsY), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
+            spriteBatch.DrawString(excaliburFont, Points.ToString(), new Vector2(30 + 50 + GUIDollars_green.Width + 5, Variable.GUIBarElementsY), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
 
             DrawLifes();
 
-            spriteBatch.Draw(GUIAmmo, new Vector2((ScreenWidth * 0.9f - GUIAmmo.Width), 515), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
+            spriteBatch.Draw(GUIAmmo, new Vector2((ScreenWidth * 0.9f - GUIAmmo.Width), Variable.GUIBarElementsY), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
             string shotsText = numberOfShots.ToString();
             Vector2 shotsTextSize = excaliburFont.MeasureString(shotsText);
-            spriteBatch.DrawString(excaliburFont, numberOfShots.ToString(), new Vector2(ScreenWidth * 0.9f - GUIAmmo.Width - 5 - shotsTextSize.X, 515), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.DrawString(excaliburFont, numberOfShots.ToString(), new Vector2(ScreenWidth * 0.9f - GUIAmmo.Width - 5 - shotsTextSize.X, Variable.GUIBarElementsY), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
         }
 
         public void GoToMenu()

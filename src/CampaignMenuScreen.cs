@@ -54,7 +54,7 @@ namespace Bomber
                 // fortsæt der hvor du var...
                 c.StartLevel(c.GetStartLevelFromRank(Level.Rank));
                 c.ScreenBoss.RemoveScreen(this);
-                ((GameComponent)c.ScreenBoss).Enabled = c.ScreenBoss.Visible = false;
+                c.ScreenBoss.Enabled = c.ScreenBoss.Visible = false;
             }
         }
 

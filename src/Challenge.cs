@@ -132,10 +132,10 @@ namespace Bomber
             if (State == States.GameOver)
             {
 
-                spriteBatch.Draw(game.toonBackground, game.toonBackgroundDestinationRectangle, null, Color.White, 0, new Vector2(0, 0), SpriteEffects.None, Variable.backgroundLayer);
+                spriteBatch.Draw(game.toonBackground, game.toonBackgroundDestinationRectangle, null, Color.White, 0, Vector2.Zero, SpriteEffects.None, Variable.backgroundLayer);
 
                 //tegner GUIBaren nederst på skærmbilledet
-                spriteBatch.Draw(game.GUIBar, new Rectangle(0, 510, BomberMain.ScreenWidth, 50), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
                 if (gotHighscore)
                     game.DrawOverlay("Game Over \n You got a highscore!");
                 else
@@ -148,7 +148,7 @@ namespace Bomber
                 spriteBatch.Draw(game.pressAToContinue, new Vector2((BomberMain.ScreenWidth - game.pressAToContinue.Width) / 2, Variable.GUIBarPosY + (Variable.GUIBarHeight - game.pressAToContinue.Height) / 2),
                         null, Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
                 //tegner GUIBaren nederst på skærmbilledet
-                spriteBatch.Draw(game.GUIBar, new Rectangle(0, 510, BomberMain.ScreenWidth, 50), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
 
                 foreach (Balloon balloon in BomberMain.ExistingBalloons)
                     balloon.Enabled = false;
@@ -160,7 +160,7 @@ namespace Bomber
                 if (State == States.ShowHighscore)
                 {
                     //tegner GUIBaren nederst på skærmbilledet
-                    spriteBatch.Draw(game.GUIBar, new Rectangle(0, 510, BomberMain.ScreenWidth, 50), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+                    spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
                     spriteBatch.Draw(game.pressAToContinue, new Vector2((BomberMain.ScreenWidth - game.pressAToContinue.Width) / 2, Variable.GUIBarPosY + (Variable.GUIBarHeight - game.pressAToContinue.Height) / 2),
                         null, Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
                     highscore.DrawHighscore(spriteBatch, game);
@@ -180,21 +180,21 @@ namespace Bomber
             string printThis = "Points";
             Vector2 size = game.ExcaliburFont.MeasureString(printThis);
 
-            spriteBatch.DrawString(game.ExcaliburFont, printThis, new Vector2(BomberMain.ScreenWidth / 40, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size.Y) / 5), Color.Black, 0.0f, new Vector2(0, 0), 1, SpriteEffects.None, 0.95f);
+            spriteBatch.DrawString(game.ExcaliburFont, printThis, new Vector2(BomberMain.ScreenWidth / 40, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size.Y) / 5), Color.Black, 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.95f);
 
             printThis = "Ammo";
             Vector2 tempSize = game.ExcaliburFont.MeasureString(printThis);
-            spriteBatch.DrawString(game.ExcaliburFont, printThis, new Vector2((BomberMain.ScreenWidth - tempSize.X) * 39.0f / 40.0f, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - tempSize.Y) / 5), Color.Black, 0.0f, new Vector2(0, 0), 1, SpriteEffects.None, 0.95f);
+            spriteBatch.DrawString(game.ExcaliburFont, printThis, new Vector2((BomberMain.ScreenWidth - tempSize.X) * 39.0f / 40.0f, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - tempSize.Y) / 5), Color.Black, 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.95f);
 
             printThis = "Level";
             Vector2 size1 = game.ExcaliburFont.MeasureString(printThis);
-            spriteBatch.DrawString(game.ExcaliburFont, printThis, new Vector2((BomberMain.ScreenWidth - size1.X) / 2, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size1.Y) / 5), Color.Black, 0.0f, new Vector2(0, 0), 1, SpriteEffects.None, 0.95f);
+            spriteBatch.DrawString(game.ExcaliburFont, printThis, new Vector2((BomberMain.ScreenWidth - size1.X) / 2, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size1.Y) / 5), Color.Black, 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.95f);
 
             Vector2 size2 = game.ExcaliburFont.MeasureString(game.Points.ToString());
-            spriteBatch.DrawString(game.ExcaliburFont, game.Points.ToString(), new Vector2(BomberMain.ScreenWidth / 40, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size2.Y) * 4 / 5 + 8), Color.BlueViolet, 0.0f, new Vector2(0, 0), 1, SpriteEffects.None, 0.95f);
+            spriteBatch.DrawString(game.ExcaliburFont, game.Points.ToString(), new Vector2(BomberMain.ScreenWidth / 40, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size2.Y) * 4 / 5 + 8), Color.BlueViolet, 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.95f);
 
             Vector2 size3 = game.ExcaliburFont.MeasureString(Level.Rank.ToString());
-            spriteBatch.DrawString(game.ExcaliburFont, Level.Rank.ToString(), new Vector2((BomberMain.ScreenWidth - size3.X) / 2, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size3.Y) * 4 / 5 + 8), Color.BlueViolet, 0.0f, new Vector2(0, 0), 1, SpriteEffects.None, 0.95f);
+            spriteBatch.DrawString(game.ExcaliburFont, Level.Rank.ToString(), new Vector2((BomberMain.ScreenWidth - size3.X) / 2, BomberMain.ScreenHeight - game.GUIBarHeight + (game.GUIBarHeight - size3.Y) * 4 / 5 + 8), Color.BlueViolet, 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.95f);
 
             
             string shotsString = game.numberOfShots.ToString();

@@ -142,41 +142,41 @@ namespace Bomber
                 //Titler--------
                 BomberMain.SpriteBatch.Draw(names[0], new Rectangle(Variable.ChalleftMargin, Variable.ChalupperMargin,
                     Variable.ChalHighScoreWidth, Variable.ChaltitleHeight),
-                    null, Variable.ChalTitleColor, 0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                    null, Variable.ChalTitleColor, 0f, Vector2.Zero, SpriteEffects.None, 1f);
 
 
                 BomberMain.SpriteBatch.Draw(names[1], new Rectangle(Variable.ChalleftMargin + Variable.ChalHighScoreWidth + Variable.ChalXSpaceBetween,
                     Variable.ChalupperMargin , Variable.ChalHighScoreWidth, Variable.ChaltitleHeight),
-                    null, Variable.ChalTitleColor, 0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                    null, Variable.ChalTitleColor, 0f, Vector2.Zero, SpriteEffects.None, 1f);
 
                 BomberMain.SpriteBatch.Draw(names[2], new Rectangle(Variable.ChalleftMargin,
                     Variable.ChalupperMargin + Variable.ChaltitleHeight + Variable.ChalhighScoreHeight, Variable.ChalHighScoreWidth, Variable.ChaltitleHeight),
-                    null, Variable.ChalTitleColor, 0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                    null, Variable.ChalTitleColor, 0f, Vector2.Zero, SpriteEffects.None, 1f);
 
                 BomberMain.SpriteBatch.Draw(names[3], new Rectangle(Variable.ChalleftMargin + Variable.ChalHighScoreWidth + Variable.ChalXSpaceBetween,
                      Variable.ChalupperMargin + Variable.ChaltitleHeight+ Variable.ChalhighScoreHeight, Variable.ChalHighScoreWidth, Variable.ChaltitleHeight),
-                    null, Variable.ChalTitleColor, 0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                    null, Variable.ChalTitleColor, 0f, Vector2.Zero, SpriteEffects.None, 1f);
 
                 //Highscores-------
                 BomberMain.SpriteBatch.Draw(tableRenderTargets[0], new Rectangle(Variable.ChalleftMargin,
                      Variable.ChalupperMargin + Variable.ChaltitleHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
-                            0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                            0f, Vector2.Zero, SpriteEffects.None, 1f);
 
                 BomberMain.SpriteBatch.Draw(tableRenderTargets[1], new Rectangle(Variable.ChalleftMargin + Variable.ChalHighScoreWidth + Variable.ChalXSpaceBetween,
                      Variable.ChalupperMargin + Variable.ChaltitleHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
-                            0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                            0f, Vector2.Zero, SpriteEffects.None, 1f);
 
                 BomberMain.SpriteBatch.Draw(tableRenderTargets[2], new Rectangle(Variable.ChalleftMargin,
                     Variable.ChalupperMargin  + 2*Variable.ChaltitleHeight + Variable.ChalhighScoreHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
-                            0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                            0f, Vector2.Zero, SpriteEffects.None, 1f);
 
                 BomberMain.SpriteBatch.Draw(tableRenderTargets[3], new Rectangle(Variable.ChalleftMargin + Variable.ChalXSpaceBetween + Variable.ChalHighScoreWidth,
                     Variable.ChalupperMargin + 2*Variable.ChaltitleHeight + Variable.ChalhighScoreHeight, Variable.ChalHighScoreWidth, Variable.ChalhighScoreHeight),
                     new Rectangle(0, 0, 800, 415), Color.White,
-                            0f, new Vector2(0, 0), SpriteEffects.None, 1f);
+                            0f, Vector2.Zero, SpriteEffects.None, 1f);
 
 
             }

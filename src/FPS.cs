@@ -51,7 +51,7 @@ namespace Bomber
         {
             BomberMain.SpriteBatch.DrawString(game.ExcaliburFont, fps.ToString(),
                                               new Vector2(100, 100), Color.Orange,
-                                              0f, new Vector2(0, 0), 1f, SpriteEffects.None, 1f);
+                                              0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
 
             float timeDelta = (float)gameTime.ElapsedGameTime.TotalSeconds;
 

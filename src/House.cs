@@ -27,7 +27,7 @@ namespace Bomber
         public bool HasExploded = false;
 
         public House(BomberMain game, int XPosition)
-            : base(game, new Vector2((float)XPosition, 0.74f * BomberMain.ScreenHeight), Vector2.Zero, 0f, "EnemyCannon", 1f)
+            : base(game, new Vector2(XPosition, 0.74f * BomberMain.ScreenHeight), Vector2.Zero, 0f, "EnemyCannon", 1f)
         {
             game.Components.Add(this);
             game.ExistingHouse.Add(this);

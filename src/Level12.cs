@@ -53,7 +53,7 @@ namespace Bomber {
                     for (int i = 0; i < numberOfHouses; i++)
                     {
                         house[i] = new House(game, 50 + i * intDistance);
-                        levelBalloons.Add((Balloon)new TNTBalloon(game, new Vector2(-DistanceToTheLeftOfScreen - HorizontalDistanceBetweenBalloons * i, 400 - height * i), new Vector2(HorizontalSpeed, 0), 0, "ToonBalloon", 1.0f, 1.0f));
+                        levelBalloons.Add(new TNTBalloon(game, new Vector2(-DistanceToTheLeftOfScreen - HorizontalDistanceBetweenBalloons * i, 400 - height * i), new Vector2(HorizontalSpeed, 0), 0, "ToonBalloon", 1.0f, 1.0f));
                     }
                     onlyOnce1 = true;
                 }

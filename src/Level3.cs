@@ -115,8 +115,8 @@ namespace Bomber
                 // begun when Draw is called, and it is left begun.
                 spriteBatch.End();
                 spriteBatch.Begin();
-                spriteBatch.Draw(game.toonBackground, game.toonBackgroundDestinationRectangle, null, Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.1f);
-                spriteBatch.Draw(game.GUIBar, new Rectangle(50, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0, Vector2.Zero, SpriteEffects.None, 1);
+                spriteBatch.Draw(game.toonBackground, game.toonBackgroundDestinationRectangle, null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(game.GUIBar, new Rectangle(50, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 1);
                 spriteBatch.Draw(promoteTexture, Vector2.Zero, null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.5f);
                 spriteBatch.End();
                 // A separate batch puts the continue prompt above the picture.
@@ -129,8 +129,8 @@ namespace Bomber
                 // picture.
                 spriteBatch.End();
                 spriteBatch.Begin();
-                spriteBatch.Draw(game.toonBackground, game.toonBackgroundDestinationRectangle, null, Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0.1f);
-                spriteBatch.Draw(game.GUIBar, new Rectangle(50, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0, Vector2.Zero, SpriteEffects.None, 1);
+                spriteBatch.Draw(game.toonBackground, game.toonBackgroundDestinationRectangle, null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.1f);
+                spriteBatch.Draw(game.GUIBar, new Rectangle(50, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 1);
                 spriteBatch.Draw(trialPic, Vector2.Zero, null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.5f);
                 spriteBatch.End();
                 spriteBatch.Begin();

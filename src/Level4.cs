@@ -95,7 +95,7 @@ namespace Bomber
 				// is added first, so levelBalloons[0] below always refers to it.
 				if ((levelTime > eventTimes[currentEvent]) && (!eventHappened[0]))
 				{
-					levelBalloons.Add(new AmmoBalloon(game, new Vector2(100, 100), new Vector2(0, 0), 0.0f, "ToonBalloon", 1.0f, 1.0f));
+					levelBalloons.Add(new AmmoBalloon(game, new Vector2(100, 100), Vector2.Zero, 0.0f, "ToonBalloon", 1.0f, 1.0f));
 					levelBalloons.Add(new DollarBalloon(game, new Vector2(200, 100), Vector2.Zero, 0.0f, "ToonBalloon", 1.0f, 1.0f));
 					levelBalloons.Add(new DollarBalloon(game, new Vector2(400, 250), Vector2.Zero, 0.0f, "ToonBalloon", 1.0f, 1.0f));
 					levelBalloons.Add(new DollarBalloon(game, new Vector2(130, 300), Vector2.Zero, 0.0f, "ToonBalloon", 1.0f, 1.0f));

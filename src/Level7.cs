@@ -88,7 +88,7 @@ namespace Bomber
                 {
                     levelBalloons.Add(new NukeBalloon(game,
                         new Vector2(BomberMain.ScreenWidth * 0.15f, BomberMain.ScreenHeight * 0.1f),
-                        new Vector2(0f, 0f),
+                        Vector2.Zero,
                         0f,
                         "ToonBalloon",
                         1f,
@@ -96,7 +96,7 @@ namespace Bomber
 
                     levelBalloons.Add(new NukeBalloon(game,
                         new Vector2(BomberMain.ScreenWidth * 0.3f, BomberMain.ScreenHeight * 0.5f),
-                        new Vector2(0f, 0f),
+                        Vector2.Zero,
                         0f,
                         "ToonBalloon",
                         1f,
@@ -104,7 +104,7 @@ namespace Bomber
 
                     levelBalloons.Add(new NukeBalloon(game,
                         new Vector2(BomberMain.ScreenWidth * 0.5f, BomberMain.ScreenHeight * 0.25f),
-                        new Vector2(0f, 0f),
+                        Vector2.Zero,
                         0f,
                         "ToonBalloon",
                         1f,

@@ -15,7 +15,7 @@ namespace Bomber
         {
 
            
-            BalloonCrate = new NukeCrate((Balloon)this, game, startPosition, initialVelocity, 0f, "Crates/CrateNuke", 1f);
+            BalloonCrate = new NukeCrate(this, game, startPosition, initialVelocity, 0f, "Crates/CrateNuke", 1f);
             BalloonColor = Color.Black;
             BalloonType = BalloonTypes.NukeBalloon;      
         }
@@ -26,7 +26,7 @@ namespace Bomber
         {
 
            
-            BalloonCrate = new NukeCrate((Balloon)this, game, startPosition, initialVelocity, 0f, "Crates/CrateNuke", 1f, nukeCountDownTime);
+            BalloonCrate = new NukeCrate(this, game, startPosition, initialVelocity, 0f, "Crates/CrateNuke", 1f, nukeCountDownTime);
             BalloonColor = Color.Black;
             BalloonType = BalloonTypes.NukeBalloon;
         }

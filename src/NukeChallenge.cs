@@ -139,10 +139,10 @@ namespace Bomber
         {
 
             //tegner GUIBaren nederst på skærmbilledet
-            spriteBatch.Draw(game.GUIBar, new Rectangle(0, 510, BomberMain.ScreenWidth, 50), null, new Color(255, 255, 255, 255), 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
+            spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
             spriteBatch.Draw(infiniteTexture, new Vector2(0.9f * BomberMain.ScreenWidth - game.GUIAmmo.Width-5-Variable.infinityScale*infiniteTexture.Width, Variable.GUIBarPosY + (Variable.GUIBarHeight - Variable.infinityScale * infiniteTexture.Height)/2)
                 , null, Color.BlueViolet, 0.0f, Vector2.Zero, Variable.infinityScale, SpriteEffects.None, 1);
-            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f*BomberMain.ScreenWidth - game.GUIAmmo.Width, 515),
+            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f*BomberMain.ScreenWidth - game.GUIAmmo.Width, Variable.GUIBarElementsY),
                         null, Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 
         }

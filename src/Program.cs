@@ -38,7 +38,7 @@ namespace Bomber
 
                 Thread.Sleep(500);
 
-                Guide.BeginShowMessageBox("Unrecoverable error occured", e.Message, buttons, (int)0, MessageBoxIcon.Error, null, null);
+                Guide.BeginShowMessageBox("Unrecoverable error occured", e.Message, buttons, 0, MessageBoxIcon.Error, null, null);
 
 
                 do

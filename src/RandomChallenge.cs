@@ -124,20 +124,20 @@ namespace Bomber
         protected override void FillGUIBar()
         {
             #region GUIBar
-            spriteBatch.Draw(game.GUIBar, new Rectangle(0, (int)510, (int)(BomberMain.ScreenWidth), 50), null, new Color(255, 255, 255, 255), 0, Vector2.Zero, SpriteEffects.None, 0.9f);
+            spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.9f);
 
             
-            spriteBatch.Draw(game.GUIDollars_green, new Vector2(80, 515), null, (Color.White), 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.Draw(game.GUIDollars_green, new Vector2(Variable.GUIBarXFirstElement, Variable.GUIBarElementsY), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
 
-            spriteBatch.DrawString(game.ExcaliburFont, game.Points.ToString(), new Vector2(80 + game.GUIDollars_green.Width + 5, 515), Color.BlueViolet, 0,
-                new Vector2(0, 0), 1f, SpriteEffects.None, 0.95f);
+            spriteBatch.DrawString(game.ExcaliburFont, game.Points.ToString(), new Vector2(Variable.GUIBarXFirstElement + game.GUIDollars_green.Width + 5, Variable.GUIBarElementsY), Color.BlueViolet, 0,
+                Vector2.Zero, 1f, SpriteEffects.None, 0.95f);
 
 
             spriteBatch.Draw(infiniteTexture, new Vector2(0.9f*BomberMain.ScreenWidth-game.GUIAmmo.Width-5 - Variable.infinityScale*infiniteTexture.Width,
                 Variable.GUIBarPosY + (Variable.GUIBarHeight - Variable.infinityScale * infiniteTexture.Height) / 2),
                 null, (Color.BlueViolet), 0, Vector2.Zero, Variable.infinityScale, SpriteEffects.None, 1);
 
-            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f * BomberMain.ScreenWidth-game.GUIAmmo.Width, 515), null, (Color.White), 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f * BomberMain.ScreenWidth-game.GUIAmmo.Width, Variable.GUIBarElementsY), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
 
             
             #endregion

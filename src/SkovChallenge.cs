@@ -105,7 +105,7 @@ namespace Bomber
 
                     //Denne her kurve formindsker gradvist ballonens levetid for hver ballon der bliver skudt
 
-                    balloonLifeTime = (float)(b * (Math.Pow(a, (double)numberOfBalloonsShot)));
+                    balloonLifeTime = (float)(b * (Math.Pow(a, numberOfBalloonsShot)));
 
                     if(game.Tanken.Position.X < BomberMain.ScreenWidth/2)
                     {
@@ -134,16 +134,16 @@ namespace Bomber
         protected override void FillGUIBar()
         {
             //GUI-bar
-            spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, new Color(255, 255, 255, 255), 0, Vector2.Zero, SpriteEffects.None, 0.9f);          
+            spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.9f);          
             // Ammo rangen
-            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f * BomberMain.ScreenWidth - game.GUIAmmo.Width, 515), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f * BomberMain.ScreenWidth - game.GUIAmmo.Width, Variable.GUIBarElementsY), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
             //Mængden af ammo
 
             Vector2 sizeOfPoints = game.ExcaliburFont.MeasureString(game.numberOfShots.ToString());
 
-            spriteBatch.DrawString(game.ExcaliburFont, game.numberOfShots.ToString(), new Vector2(0.9f * BomberMain.ScreenWidth - game.GUIAmmo.Width - 5 - sizeOfPoints.X, 515), Color.BlueViolet, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.DrawString(game.ExcaliburFont, game.numberOfShots.ToString(), new Vector2(0.9f * BomberMain.ScreenWidth - game.GUIAmmo.Width - 5 - sizeOfPoints.X, Variable.GUIBarElementsY), Color.BlueViolet, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
 
-            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f * BomberMain.ScreenWidth - game.GUIAmmo.Width, 515), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.Draw(game.GUIAmmo, new Vector2(0.9f * BomberMain.ScreenWidth - game.GUIAmmo.Width, Variable.GUIBarElementsY), null, Color.White, 0, Vector2.Zero, 1f, SpriteEffects.None, 1f);
            
 
         }

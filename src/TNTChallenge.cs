@@ -131,27 +131,27 @@ namespace Bomber
         protected override void FillGUIBar()
         {
            
-            spriteBatch.Draw(game.GUIBar, new Rectangle(0, 510, BomberMain.ScreenWidth, 50), null,
-                      new Color(255, 255, 255, 255),
+            spriteBatch.Draw(game.GUIBar, new Rectangle(0, Variable.GUIBarPosY, BomberMain.ScreenWidth, Variable.GUIBarHeight), null,
+                      Color.White,
                       0f, Vector2.Zero, SpriteEffects.None, 0.9f);
 
 
             spriteBatch.Draw(crossHairTexture, new Vector2(Variable.GUIBarXFirstElement, Variable.GUIBarPosY + (Variable.GUIBarHeight - crossHairTexture.Height)/2), null, Color.White,
-                             0f, new Vector2(0, 0), 1f, SpriteEffects.None, 1f);
+                             0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
 
  
             Vector2 size = game.ExcaliburFont.MeasureString(nmbOfHousesDestroyed.ToString());
             spriteBatch.DrawString(game.ExcaliburFont, nmbOfHousesDestroyed.ToString(), new Vector2(Variable.GUIBarXFirstElement + crossHairTexture.Width+5, Variable.GUIBarPosY + (Variable.GUIBarHeight-size.Y)/2f+5), Color.BlueViolet,
-                            0f, new Vector2(0, 0), 1f, SpriteEffects.None, 1f);
+                            0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
 
 
 
 
             spriteBatch.Draw(infiniteTexture, new Vector2(BomberMain.ScreenWidth * 0.9f - game.GUIAmmo.Width - 5f - Variable.infinityScale*infiniteTexture.Width, Variable.GUIBarPosY + (Variable.GUIBarHeight - Variable.infinityScale*infiniteTexture.Height)/2f), null, Color.BlueViolet,
-                             0f, new Vector2(0, 0), Variable.infinityScale, SpriteEffects.None, 1f);
+                             0f, Vector2.Zero, Variable.infinityScale, SpriteEffects.None, 1f);
 
-            spriteBatch.Draw(game.GUIAmmo, new Vector2(BomberMain.ScreenWidth * 0.9f - game.GUIAmmo.Width, 515), null, Color.White,
-                    0f, new Vector2(0, 0), 1f, SpriteEffects.None, 1f);
+            spriteBatch.Draw(game.GUIAmmo, new Vector2(BomberMain.ScreenWidth * 0.9f - game.GUIAmmo.Width, Variable.GUIBarElementsY), null, Color.White,
+                    0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
         }
     }
 }
