@@ -45,7 +45,6 @@ namespace Bomber
         StorageContainer container;
         public bool isScreenShaking = false;
         bool onlyOnceLoad;
-        StorageContainer koger;
         StorageDevice device;
         IAsyncResult result;
         public Texture2D GUIAmmo;
@@ -253,7 +252,6 @@ namespace Bomber
         #region Fælles
         public bool onlyOncePlayMenuTune = false;
         public bool onlyOnceSave = false;
-        FPS fpsHunden;
         bool onlyOnceRom = false;
 
         LoadRank loader;
@@ -540,7 +538,6 @@ namespace Bomber
         }
         bool onlyOnceTrial;
         bool isFullScreen;
-        ContentLoader abekat;
         #endregion
         #region Level variabler
         Texture2D miniTank;
@@ -907,8 +904,8 @@ namespace Bomber
         {
 
             spriteBatch.Draw(this.GUIBar, new Rectangle(0, Variable.GUIBarPosY, ScreenWidth, Variable.GUIBarHeight), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.9f);
-            spriteBatch.Draw(GUIDollars_green, new Vector2(30 + 50, Variable.GUIBarElementsY), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
-            spriteBatch.DrawString(excaliburFont, Points.ToString(), new Vector2(30 + 50 + GUIDollars_green.Width + 5, Variable.GUIBarElementsY), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
+            spriteBatch.Draw(GUIDollars_green, new Vector2(Variable.GUIBarXFirstElement, Variable.GUIBarElementsY), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
+            spriteBatch.DrawString(excaliburFont, Points.ToString(), new Vector2(Variable.GUIBarXFirstElement + GUIDollars_green.Width + 5, Variable.GUIBarElementsY), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
 
             DrawLifes();
 
@@ -1369,7 +1366,7 @@ namespace Bomber
 
                    
 
-                    #region tjs
+                    #region Sigte
 
                     if (input.GamePads[game.currentPlayerIndex].ThumbSticks.Right.X != 0)
                     {

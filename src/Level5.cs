@@ -22,7 +22,7 @@ namespace Bomber
 
         Vector2 numberOfBalloonsPlace = new Vector2(BomberMain.ScreenWidth * 0.72f, BomberMain.ScreenHeight * 0.9f);
 
-        TimeSpan countDown1 = new TimeSpan(0, 0, 0 + 2);
+        TimeSpan countDown1 = new TimeSpan(0, 0, 2);
         bool[] eventHappened;
 
         public Level5(BomberMain game)

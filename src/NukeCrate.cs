@@ -23,7 +23,7 @@ namespace Bomber
 		/// </summary>
 		static Texture2D dollarSymbol;
 		TimeSpan disarmCountDown = new TimeSpan(0, 0, 3), shakingTime = Variable.controlShakeTime;
-		Color pointColor = new Color(255, 0, 0, 255);
+		Color pointColor = Color.Red;
 		/// <summary>
 		/// nukeTimer is the time left. countDownTime holds the full length, which scales the bar,
 		/// and is later reused as the delay before detonation is reported.

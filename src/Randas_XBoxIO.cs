@@ -29,7 +29,6 @@ namespace Bomber
 
         public BomberMain game;
         public static bool deviceSelected;
-        static int ko = 0;
 
         public Randas_XBoxIO(BomberMain game)
             : base(game)

@@ -26,7 +26,7 @@ namespace Bomber
         private static Texture2D dollarSymbol;
         private Color explosionColorTint = Color.Yellow;
 
-        private int distanceToCanonExplode = 0 + 4000;
+        private int distanceToCanonExplode = 4000;
         private bool tankKilled = false;
         private static House houseToRemove;
         private static List<House> housesToRemove = new List<House>();
@@ -34,7 +34,7 @@ namespace Bomber
         private TimeSpan countDown1 = new TimeSpan(0, 0, 15);
         private Texture2D explodedCannon;
 
-        private Color pointColor = new Color(255, 0, 0, 255);
+        private Color pointColor = Color.Red;
 
         private Tank tanken;
         

@@ -39,7 +39,6 @@ namespace Bomber
         static TimeWaiterClass uniqueTimer;
         TimeSpan waitingTime;
         BomberMain game;
-        static int ko;
         /// <summary>
         /// Every constructor adds the new timer to game.Components, so it starts counting down on
         /// the next update with no further call.
