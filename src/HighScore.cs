@@ -79,14 +79,14 @@ namespace Bomber
 
             //Spawn en InputHighscoreComponent til registrering af rekord
             Vector2 where = new Vector2(100, 100);
-            Vector2 score = game.ExcaliburFont.MeasureString("Score");
+            Vector2 scoreSize = game.ExcaliburFont.MeasureString("Score");
 
             int namePosition = (int)(BomberMain.ScreenWidth -
                 game.ExcaliburFont.MeasureString("Name").X) / 2;
 
             spriteBatch.DrawString(game.ExcaliburFont, "Place", new Vector2(placeX, 50), overskrift, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
             spriteBatch.DrawString(game.ExcaliburFont, "Name", new Vector2(namePosition, 50), overskrift, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
-            spriteBatch.DrawString(game.ExcaliburFont, "Score", new Vector2(scoreX - score.X, 50), overskrift, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.DrawString(game.ExcaliburFont, "Score", new Vector2(scoreX - scoreSize.X, 50), overskrift, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
 
             for (int i = 0; i < 5; i++)
             {

@@ -32,7 +32,7 @@ namespace Bomber
         protected Dictionary<int, float> eventTimes = null;
         protected BomberMain game;
 
-        TimeSpan timeToWait = new TimeSpan(0,0,0);
+        TimeSpan timeToWait = TimeSpan.Zero;
 
         public Level(BomberMain game)
             : base(game)
@@ -169,7 +169,7 @@ namespace Bomber
                 initiatedWaiter = true;
             }
             timeToWait -= gameTime.ElapsedGameTime;
-            if (timeToWait < new TimeSpan(0, 0, 0))
+            if (timeToWait < TimeSpan.Zero)
             {
                 returnedTrue = true;
                 return true;

@@ -75,7 +75,7 @@ namespace Bomber
 
                 // levelBalloons[0] is the dollar balloon because it was added first. These checks
                 // run only after the spawn, so the index exists.
-                if (onlyOnce1 && onlyOnce1)
+                if (onlyOnce1)
                 { if (levelBalloons[0].BalloonCrate.IsSplintered)
                     {
                         // Promotion waits until WaitSeconds(2, gameTime) reports true; until then
