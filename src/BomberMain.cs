@@ -84,7 +84,6 @@ namespace Bomber
         public Cue ambient2;
         public bool ambient1Activated { get; set; }
         public bool ambient2Activated { get; set; }
-        public bool klodser = false;
 
         public MainMenuScreen mainMenu;
         PauseScreen pauseMenu;
@@ -252,7 +251,7 @@ namespace Bomber
         #region Fælles
         public bool onlyOncePlayMenuTune = false;
         public bool onlyOnceSave = false;
-        bool onlyOnceRom = false;
+        bool onlyOnceMessageBox = false;
 
         LoadRank loader;
         SaveRank saver;
@@ -912,7 +911,7 @@ namespace Bomber
             spriteBatch.Draw(GUIAmmo, new Vector2((ScreenWidth * 0.9f - GUIAmmo.Width), Variable.GUIBarElementsY), null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1f);
             string shotsText = numberOfShots.ToString();
             Vector2 shotsTextSize = excaliburFont.MeasureString(shotsText);
-            spriteBatch.DrawString(excaliburFont, numberOfShots.ToString(), new Vector2(ScreenWidth * 0.9f - GUIAmmo.Width - 5 - shotsTextSize.X, Variable.GUIBarElementsY), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+            spriteBatch.DrawString(excaliburFont, shotsText, new Vector2(ScreenWidth * 0.9f - GUIAmmo.Width - 5 - shotsTextSize.X, Variable.GUIBarElementsY), Color.BlueViolet, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
         }
 
         public void GoToMenu()
@@ -1093,14 +1092,14 @@ namespace Bomber
                 base.Update(gameTime);
                 return;
             }
-            else if (State == States.LocalProfile && !onlyOnceRom && !Guide.IsVisible)
+            else if (State == States.LocalProfile && !onlyOnceMessageBox && !Guide.IsVisible)
             {
                 List<string> buttons = new List<string>();
                 buttons.Add("Continue without saving");
                 buttons.Add("Go Back");
                 Guide.BeginShowMessageBox("Not a XBox-Live Profile", "The profile you have selected is not logged into XBox-live. You can play the game, but will be unable to save your progress.", buttons, 0, MessageBoxIcon.None, new AsyncCallback(localCallBack), null);
 
-                onlyOnceRom = true;
+                onlyOnceMessageBox = true;
             }
             else if (State == States.TrialMode && !onlyOnceTrial && !Guide.IsVisible)
             {
@@ -1108,7 +1107,7 @@ namespace Bomber
                 buttons.Add("Continue");
                 Guide.BeginShowMessageBox("Running in trial mode", "You are playing in trial mode. This means that you cannot save your progress or highscores. To enable this feature buy the full version.", buttons, 0, MessageBoxIcon.None, new AsyncCallback(TrialCallback), null);
 
-                onlyOnceRom = true;
+                onlyOnceMessageBox = true;
             }
 
             if (cannonballFlewOut)
@@ -1688,11 +1687,11 @@ namespace Bomber
             {
                 State = States.SplashScreen;
                 input.ButtonHandler.buttonRegistred = true;
-                onlyOnceRom = false;
+                onlyOnceMessageBox = false;
             }
             else
             {
-                onlyOnceRom = false;
+                onlyOnceMessageBox = false;
             }
         }
         public void localCallBack(IAsyncResult result)
@@ -1711,11 +1710,11 @@ namespace Bomber
             {
                 State = States.SplashScreen;
                 input.ButtonHandler.buttonRegistred = true;
-                onlyOnceRom = false;
+                onlyOnceMessageBox = false;
             }
             else
             {
-                onlyOnceRom = false;
+                onlyOnceMessageBox = false;
             }
 
         }
