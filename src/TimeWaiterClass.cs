@@ -182,7 +182,7 @@ namespace Bomber
 
             base.Update(gameTime);
         }
-        public void StartCountDown(TimeSpan monkey)
+        public void StartCountDown(TimeSpan countDownTime)
         {
         }
 
