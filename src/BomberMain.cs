@@ -1458,11 +1458,11 @@ namespace Bomber
                     Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, .1f);
                 spriteBatch.Draw(GUIBar, this.GUIDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.94f);
                 string message = "Press escape to return to menu";
-                Vector2 meet = briefFont.MeasureString(message);
+                Vector2 textSize = briefFont.MeasureString(message);
                 spriteBatch.DrawString(
                    briefFont,
                    message,
-                   new Vector2((ScreenWidth - meet.X) / 2, (ScreenHeight - GUIBarHeight + (GUIBarHeight - meet.Y) / 2)),
+                   new Vector2((ScreenWidth - textSize.X) / 2, (ScreenHeight - GUIBarHeight + (GUIBarHeight - textSize.Y) / 2)),
                    miliGreen, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
 
 
@@ -1544,11 +1544,11 @@ namespace Bomber
             {
                 spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
                 string tekst = "Press enter key to continue";
-                Vector2 meet = briefFont.MeasureString(tekst);
+                Vector2 textSize = briefFont.MeasureString(tekst);
                 spriteBatch.DrawString(
                 briefFont,
                 "Press enter key to continue",
-                new Vector2((ScreenWidth - meet.X) / 2, (ScreenHeight - GUIBarHeight + (GUIBarHeight - meet.Y) / 2)),
+                new Vector2((ScreenWidth - textSize.X) / 2, (ScreenHeight - GUIBarHeight + (GUIBarHeight - textSize.Y) / 2)),
                 miliGreen, 0f, Vector2.Zero, 1f, SpriteEffects.None, .95f);
                 spriteBatch.Draw(this.toonBackground, this.toonBackgroundDestinationRectangle, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.1f);
 

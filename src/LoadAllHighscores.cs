@@ -97,7 +97,7 @@ namespace Bomber
 
                 container.Dispose();
             }
-            catch (Exception e1)
+            catch (Exception)
             {
                 // A file that can't be read keeps the empty table it started with.
                 if (LoadFinished != null)
