@@ -970,7 +970,7 @@ namespace Bomber
         }
         #endregion
         #endregion
-        #region Promote It??
+        #region Memory unit pulled
         protected void MUPulledCallBack(IAsyncResult result)
         {
             MUPulledMenuChoosen = Guide.EndShowMessageBox(result);
