@@ -42,8 +42,8 @@ namespace Bomber
         {
             base.Update(gameTime);
 
-            // balloonsSpawned keeps the spawn to a single frame, and it also holds back both outcome checks
-            // until the balloons exist.
+            // balloonsSpawned keeps the spawn to a single frame, and it also holds back both outcome
+            // checks until the balloons exist.
             if (levelTime > timeEvent[0] && !balloonsSpawned)
             {
                 //                                 position                          velocity

@@ -30,9 +30,9 @@ namespace Bomber
         #region States, Fields, and Properties
 
         /// <summary>
-        /// The input cooldown. inputCooldown counts down from this value, and HandleInput acts only once
-        /// inputCooldown drops below zero, so a held key or a tilted stick moves the selection at most
-        /// once every 200 ms.
+        /// The input cooldown. inputCooldown counts down from this value, and HandleInput acts only
+        /// once it drops below zero, so a held key or a tilted stick moves the selection at most once
+        /// every 200 ms.
         /// </summary>
         private TimeSpan wait = new TimeSpan(0, 0, 0, 0, 200);
         private TimeSpan inputCooldown;
